@@ -1,0 +1,13 @@
+namespace Calmeno.Library.Composition
+{
+    /// <summary>
+    /// IViewModelResolver实现
+    /// </summary>
+    public interface IViewModelResolver
+    {
+        /// <summary>
+        /// Resolve
+        /// </summary>
+        object Resolve(string viewModelName);
+    }
+}

@@ -1,0 +1,12 @@
+namespace SYBEZO.Core
+{
+    /// <summary>
+    /// A default AppType is Courier (0), not Unknown.
+    /// </summary>
+    public enum AppType
+    {
+        Courier = 0,
+        DayLocker = 1,
+        Unknown = 2
+    }
+}

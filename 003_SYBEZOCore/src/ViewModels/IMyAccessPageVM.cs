@@ -1,0 +1,14 @@
+using Prism.Navigation;
+using SYBEZO.Core.Mvvm;
+
+namespace SYBEZO.Core.ViewModels
+{
+    /// <summary>
+    /// Extends IBaseViewModel with InitVM and Prism navigation handling.
+    /// </summary>
+    public interface IMyAccessPageVM : IBaseViewModel
+    {
+        void InitVM();
+        void OnNavigatedTo(INavigationParameters parameters);
+    }
+}

@@ -1,0 +1,30 @@
+using Prism.Navigation;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using SYBEZO.Core.Models;
+
+namespace SYBEZO.Core.ViewModels
+{
+    public interface IMyPackagesPageVM
+    {
+        void InitVM();
+        Task LoadPackages(bool showLoading = true, int page = 1);
+        bool IsBluetoothEnabled();
+        int _iBeaconExitThreshold { get; }
+        void OnNavigatedTo(INavigationParameters parameters);
+        /// <summary>
+        /// These signatures match IBeaconConnector.UpdatedRange and ExitedRange, so they can be
+        /// assigned to those callbacks.
+        /// </summary>
+        void IBeacon_OnUpdatedRange(List<SharedBeacon> beacons);
+        void IBeacon_OnExitedRange();
+        void CheckAndReqisterIBeacon();       
+        void StopRangingBeacon();
+        void OnAppearing();
+        void OnDisappearing();
+        /// <summary>
+        /// The package is identified by locker number, not by package id.
+        /// </summary>
+        void UpdatePackageStatusAsCollected(string lockerNumber);
+    }
+}

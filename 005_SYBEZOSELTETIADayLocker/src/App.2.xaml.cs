@@ -1,0 +1,8 @@
+using SYBEZO.Core;
+
+namespace SYBEZO.SELTETIA.DayLocker
+{
+    public partial class App : AppBase
+    {
+    }
+}
