@@ -125,7 +125,12 @@ api.MapPost("auth/login", async (HttpContext ctx) =>
     {
         var user = FindUser(Str(body, "email"));
         if (user == null || user.Password != Str(body, "password")) return Status(401);
-        return Json(new { Token = "Bearer " + StartSession(user) });
+        var token = StartSession(user);
+        // The organisation sign-in (AuthenticationService.Authenticate, which also sends the
+        // systemName) reads the token as an OAuthToken object; Login reads a "Bearer" string.
+        if (body["systemName"] != null)
+            return Json(new { Token = new { AccessToken = token, Expires = DateTime.UtcNow.AddDays(1), IsActuallyValid = true } });
+        return Json(new { Token = "Bearer " + token });
     }
 });
 
@@ -137,20 +142,6 @@ api.MapPost("auth/logout", (HttpContext ctx) =>
         if (session == null) return Status(401);
         session.Revoked = true;
         return Status(200);
-    }
-});
-
-// Organisation sign-in (AuthenticationService.Authenticate): the token as an OAuthToken object.
-api.MapPost("accounts/signin", async (HttpContext ctx) =>
-{
-    var body = await Body(ctx.Request);
-    if (body == null) return Status(400);
-    lock (store)
-    {
-        var user = FindUser(Str(body, "email"));
-        if (user == null || user.Password != Str(body, "password")) return Status(401);
-        var token = StartSession(user);
-        return Json(new { Token = new { AccessToken = token, Expires = DateTime.UtcNow.AddDays(1), IsActuallyValid = true } });
     }
 });
 
