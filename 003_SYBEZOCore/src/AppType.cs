@@ -7,6 +7,10 @@ namespace SYBEZO.Core
     {
         Courier = 0,
         DayLocker = 1,
-        Unknown = 2
+        Unknown = 2,
+        Personal = 3,
+        NetReserve = 4,
+        SSL = 5,
+        Backoffice = 6
     }
 }

@@ -12,5 +12,9 @@ namespace SYBEZO.Core
         ThemeColor = 37,       
         MenuColor = 38,
         FontColor = 39,
+        /// <summary>
+        /// The sidebar's background, which is the theme colour, so it shares ThemeColor's number.
+        /// </summary>
+        SideBarColor64Background = 37,
     }
 }

@@ -17,13 +17,11 @@ using SYBEZO.Core.Helpers;
 using SYBEZO.Core.Interfaces;
 using SYBEZO.Core.Navigation;
 using SYBEZO.Core.Services;
-using SYBEZO.SELTETIA.DayLocker.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace SYBEZO.SELTETIA.DayLocker
 {
-    [XamlFilePathAttribute("App.xaml")]
     public partial class App : AppBase
     {
         [Import] public IApiService ApiService { get; set; }
@@ -195,7 +193,7 @@ namespace SYBEZO.SELTETIA.DayLocker
             // saved one.
             Task.Run(async () =>
             {
-                if (!await NetworkHelpers.HasInternetConnection(isShowNoInternet: false))
+                if (!await NetworkHelpers.HasInternetConnection(notify: false))
                     return;
 
                 var themeResult = await ContentService.GetContent(ContentType.SideBarColor64Background, false);
@@ -250,10 +248,17 @@ namespace SYBEZO.SELTETIA.DayLocker
         /// <summary>
         /// async void because the override must return void. An exception thrown after the await is
         /// not returned to any caller.
+        /// Async void: resume may return to the framework before beacons and themes restart.
         /// </summary>
         protected override async void OnResume()
         {
+            if (!await Analytics.IsEnabledAsync())
+            {
+                await Analytics.SetEnabledAsync(true);
+            }
+
             BeaconOnResume();
+            SetThemes(false);
 
             if (IsUserLoggedIn)
             {

@@ -3,6 +3,9 @@ using SYBEZO.Core.Interfaces;
 using SYBEZO.Core.Models;
 using System.Composition;
 using SYBEZO.Core;
+using SYBEZO.Core.Configuration;
+using SYBEZO.Core.Helpers;
+using System.Threading;
 using Xamarin.Forms;
 
 namespace SYBEZO.SELTETIA.DayLocker
@@ -19,7 +22,7 @@ namespace SYBEZO.SELTETIA.DayLocker
         {
             // AppSetup copies this value along with the other settings, so changing it later here
             // does not reach an AppSetup already built.
-            AppType = AppType.Receptionist;
+            AppType = AppType.DayLocker;
             ApiBaseUrl = "https://demo.lockerservice.example:444/api/";
             // This, not ApiBaseUrl, prefixes every address in AppSetup.ApiUrls; left empty, those
             // addresses are bare relative paths such as "auth/login".
@@ -58,6 +61,23 @@ namespace SYBEZO.SELTETIA.DayLocker
             TZServicesUrl = "https://www.lockerservice.example/corporate/";
 
             FCMSenderId = "YOUR_FCM_SENDER_ID";
+        }
+
+        [Import]
+        public IConfigurationManager ConfigurationManager { get; set; }
+
+        /// <summary>
+        /// A BaseUrl in the app's configuration replaces the server address before AppSetup
+        /// copies it.
+        /// </summary>
+        [OnImportsSatisfied]
+        public void OnImportsSatisfied()
+        {
+            var config = AsyncHelper.RunSync(() => ConfigurationManager.GetAsync(CancellationToken.None));
+            if (!string.IsNullOrEmpty(config?.BaseUrl))
+            {
+                ApiBaseUrl = config.BaseUrl;
+            }
         }
 
         public AppType AppType { get; set; }

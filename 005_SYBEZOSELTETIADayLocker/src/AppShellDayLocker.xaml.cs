@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace SYBEZO.SELTETIA.DayLocker
 {
-    [XamlFilePath("AppShellDayLocker.xaml")]
     public partial class AppShellDayLocker : Shell
     {
         #region Private Members

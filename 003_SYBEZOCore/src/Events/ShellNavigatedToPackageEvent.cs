@@ -14,4 +14,5 @@ namespace SYBEZO.Core.Events
     public class RefreshTokenFailedEvent : PubSubEvent<string> { }
     public class LockerBoxStateChangedEvent : PubSubEvent<string> { }
     public class LockContentMultiStateChangedEvent : PubSubEvent<string> { }
+    public class AppResumeEvent : PubSubEvent<string> { }
 }

@@ -8,7 +8,6 @@ using Flurl;
 using Flurl.Http;
 using Newtonsoft.Json;
 using Prism.Events;
-using SYBEZO.Core.Common.Services;
 using SYBEZO.Core.Helpers;
 using SYBEZO.Core.Interfaces;
 using SYBEZO.Core.Models;
@@ -38,6 +37,27 @@ namespace SYBEZO.Core.Services
             // Only checks that a token string is stored. Its expiry or validity is not examined
             // here.
             return !string.IsNullOrEmpty(UserPreference.AuthToken);
+        }
+
+        /// <summary>
+        /// Asks the server whether the stored token is still accepted; a failure or an exception
+        /// gives false and leaves the stored token as it is.
+        /// </summary>
+        public async Task<bool> ValidateCredentials()
+        {
+            try
+            {
+                var response = await BaseApiUrl.AppendPathSegment("auth/getprofile", false)
+                    .WithOAuthBearerToken(AuthToken.AccessToken)
+                    .GetAsync()
+                    .ConfigureAwait(false);
+                return response.IsSuccessStatusCode;
+            }
+            catch (Exception e)
+            {
+                MetricsService.TrackEvent($"ValidateCredentials Exception in " + e.Message);
+                return false;
+            }
         }
 
         public async Task<bool> Authenticate(string email, string password, string organisationSystemName)

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Flurl;
 using Flurl.Http;
 using Newtonsoft.Json;
-using Prism.Logging;
 using SYBEZO.Core.Interfaces;
 using SYBEZO.Core.Models;
 

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Composition;
+using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Akavache;
-using Prism.Logging;
 using SYBEZO.Core.Interfaces;
 using SYBEZO.Core.Models;
 

@@ -12,7 +12,6 @@ using SYBEZO.Core.Helpers;
 using SYBEZO.Core.Interfaces;
 using SYBEZO.Core.Models;
 using System.Net;
-using Plugin.Connectivity;
 using AppSetup = SYBEZO.Core.Helpers.AppSetup;
 
 namespace SYBEZO.Core.Services

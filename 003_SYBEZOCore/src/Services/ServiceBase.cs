@@ -10,7 +10,6 @@ using Akavache;
 using SYBEZO.Core.Helpers;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
-using SYBEZO.Core.Common;
 using Xamarin.Essentials;
 using Newtonsoft.Json;
 

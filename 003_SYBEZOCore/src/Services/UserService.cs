@@ -3,6 +3,7 @@ using System.Composition;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
+using Flurl;
 using Flurl.Http;
 using SYBEZO.Core.Helpers;
 using SYBEZO.Core.Interfaces;

@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using Calmeno.Library.Composition;
-using Calmeno.Library.Functional;
 using FluentValidation;
 using Prism.Commands;
 using Prism.Navigation;
@@ -9,13 +8,9 @@ using System.Collections.Immutable;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using SYBEZO.Core.Attributes;
 using SYBEZO.Core.Helpers;
 using SYBEZO.Core.Interfaces;
-using SYBEZO.Core.Models.Request;
-using SYBEZO.Core.Models.Response;
 using SYBEZO.Core.Mvvm;
-using SYBEZO.Core.SELTETIA.Resources;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

@@ -352,7 +352,7 @@ namespace SYBEZO.Core.ViewModels
 
                         UserDialogs.Instance.HideLoading();
                         UserDialogs.Instance.Toast(_appResourceManager.GetString("SetPasswordSuccessMessage"), Constants.ToastShortLength);
-                        await AppCore.GoToMainPage(isSingupFlow: false);
+                        await AppCore.GoToMainPage(isSignOut: false);
                     }
                     else
                     {

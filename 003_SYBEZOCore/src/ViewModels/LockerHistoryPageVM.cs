@@ -7,7 +7,6 @@ using System.Composition;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using SYBEZO.Core.Enums;
 using SYBEZO.Core.Events;
 using SYBEZO.Core.Helpers;
 using SYBEZO.Core.Helpers.FluentValidators;

@@ -15,8 +15,6 @@ using Calmeno.Library.Composition;
 using SYBEZO.Core.Mvvm;
 using SYBEZO.Core.Interfaces;
 using SYBEZO.Core.Models;
-using SYBEZO.Core.Extensions;
-using SYBEZO.Core.Constants;
 using SYBEZO.Core.Events;
 using SYBEZO.Core.Helpers;
 using SYBEZO.Core.Helpers.FluentValidators;

@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using Calmeno.Library.Composition;
-using Calmeno.Library.Helpers;
 using Prism.Commands;
 using Prism.Navigation;
 using System;
@@ -21,7 +20,6 @@ using SYBEZO.Core.Models;
 using SYBEZO.Core.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using SYBEZO.Core.Common.Helpers;
 using System.Composition;
 
 namespace SYBEZO.Core.ViewModels
@@ -485,7 +483,7 @@ namespace SYBEZO.Core.ViewModels
 				if (IsBluetoothEnabled() &&
 					Lockers != null && !IsBusy)
 				{
-					var hasNetworkConnection = await NetworkHelpers.HasInternetConnection(requireLatestESPChecking: true);
+					var hasNetworkConnection = await NetworkHelpers.HasInternetConnection(notify: true);
 					foreach (var item in Lockers)
 					{
 						if (item.CanRemoteOpen)

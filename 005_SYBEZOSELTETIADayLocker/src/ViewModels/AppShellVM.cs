@@ -2,11 +2,9 @@ using System;
 using Calmeno.Library.Composition;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Prism.AppModel;
 using Prism.Commands;
 using Prism.Events;
 using Prism.Navigation;
-using Prism.Services;
 using SYBEZO.Core;
 using SYBEZO.Core.Interfaces;
 using SYBEZO.Core.Mvvm;
@@ -233,7 +231,7 @@ namespace SYBEZO.SELTETIA.DayLocker.ViewModels
                     // Resets the navigation stack to the login route before the app returns to its
                     // main page.
                     await NavigationManager.GoToAsync("//login", null, Prism.Navigation.NavigationMode.New);
-                    await AppCore.GoToMainPage();
+                    await AppCore.GoToMainPage(isSignOut: true);
                     break;
                 case ("About"):
                     await NavigationManager.NavigateModalAsync(typeof(AboutPage));

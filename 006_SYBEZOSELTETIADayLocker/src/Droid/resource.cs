@@ -10,6 +10,32 @@ namespace SYBEZO.SELTETIA.DayLocker.Droid {
 			}
 		}
 		
+		public partial class Drawable {
+			// aapt resource value: 0x7f080000
+			public const int TzAppIcon = 2131230720;
+			
+			static Drawable() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Drawable() {
+				
+			}
+		}
+		
+		public partial class String {
+			// aapt resource value: 0x7f120000
+			public const int app_name = 2131886080;
+			
+			static String() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private String() {
+				
+			}
+		}
+		
 		public partial class Xml {
 			// aapt resource value: 0x7f110000
 			public const int image_share_filepaths = 2131820544;

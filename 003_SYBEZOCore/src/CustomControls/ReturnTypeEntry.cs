@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace SYBEZO.Core.CustomControls
+{
+    public class ReturnTypeEntry : Entry
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SYBEZO.Core.Data
+{
+    public interface IDbManager
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System.Globalization;
+
+namespace SYBEZO.Core.Interfaces
+{
+    public interface ILocalize
+    {
+        CultureInfo GetCurrentCultureInfo();
+    }
+}

@@ -1,0 +1,7 @@
+namespace SYBEZO.Core.Interfaces
+{
+    public interface IMetricsService
+    {
+        void TrackEvent(string evt);
+    }
+}

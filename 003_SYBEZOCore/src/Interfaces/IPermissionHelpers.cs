@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace SYBEZO.Core.Interfaces
+{
+    public interface IPermissionHelpers
+    {
+        Task DisplayLocationPermissionWhenUnknown();
+    }
+}

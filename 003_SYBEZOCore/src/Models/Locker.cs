@@ -1,0 +1,6 @@
+namespace SYBEZO.Core.Models
+{
+    public class Locker
+    {
+    }
+}

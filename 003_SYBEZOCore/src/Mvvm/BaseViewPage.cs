@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace SYBEZO.Core.Mvvm
+{
+    public class BaseViewPage : ContentPage
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace SYBEZO.Core.Mvvm
+{
+    public interface IBaseViewModel
+    {
+    }
+}

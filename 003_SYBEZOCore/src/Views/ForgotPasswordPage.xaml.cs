@@ -1,0 +1,27 @@
+using Calmeno.Library.Composition;
+using SYBEZO.Core.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using SYBEZO.Core.Mvvm;
+
+namespace SYBEZO.Core.Views
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ForgotPasswordPage : BaseViewPage
+    {
+        public ForgotPasswordPage()
+        {
+			// Set before InitializeComponent so XAML bindings resolve against this view model.
+			BindingContext = CompositionProvider.Current.ResolveVM("ForgotPasswordPageVM");
+			InitializeComponent();
+        }
+
+		/// <summary>
+		/// Returning true blocks the hardware back button on this page.
+		/// </summary>
+		protected override bool OnBackButtonPressed()
+		{
+            return true;
+        }
+    }
+}

@@ -1,8 +1,0 @@
-using SYBEZO.Core;
-
-namespace SYBEZO.SELTETIA.DayLocker
-{
-    public partial class App : AppBase
-    {
-    }
-}
