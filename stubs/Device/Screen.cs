@@ -254,8 +254,10 @@ namespace PhoneDevice
                     header = Texts(Make(headerTemplate, all[g], list));
                 else if (groupDisplay != null)
                 {
+                    // A binding serves one target: the list's own is copied.
                     var label = new Label { BindingContext = all[g] };
-                    label.SetBinding(Label.TextProperty, groupDisplay);
+                    var binding = (Binding)groupDisplay;
+                    label.SetBinding(Label.TextProperty, new Binding(binding.Path, BindingMode.OneWay, binding.Converter, binding.ConverterParameter, binding.StringFormat, binding.Source));
                     header = label.Text;
                 }
                 else

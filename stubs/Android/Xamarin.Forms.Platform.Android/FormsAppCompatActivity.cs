@@ -44,6 +44,7 @@ namespace Xamarin.Forms.Platform.Android
             application.NavigationProxy.Inner = platform;
             application.PropertyChanging += OnAppPropertyChanging;
             application.PropertyChanged += OnAppPropertyChanged;
+            platform.ShowMainPage();
             if (platform.Visible)
                 application.MainPage?.SendAppearing();
         }
@@ -126,7 +127,10 @@ namespace Xamarin.Forms.Platform.Android
 
         private void OnAppPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(Application.MainPage) && platform.Visible && platform.ModalStack.Count == 0)
+            if (e.PropertyName != nameof(Application.MainPage))
+                return;
+            platform.ShowMainPage();
+            if (platform.Visible && platform.ModalStack.Count == 0)
                 application.MainPage?.SendAppearing();
         }
     }

@@ -15,6 +15,7 @@ namespace Xamarin.Forms.Platform.Android
     {
         private readonly Application application;
         private readonly List<Page> modals = new List<Page>();
+        private Shell shell;
 
         public PhonePlatform(Application application)
         {
@@ -50,9 +51,34 @@ namespace Xamarin.Forms.Platform.Android
             });
         }
 
+        /// <summary>
+        /// Shows the application's main page. A shell's current content page is created as the
+        /// shell renderer does, now and after each navigation of the shell.
+        /// </summary>
+        public void ShowMainPage()
+        {
+            if (shell != null)
+                shell.Navigated -= OnShellNavigated;
+            shell = application.MainPage as Shell;
+            if (shell == null)
+                return;
+            shell.Navigated += OnShellNavigated;
+            CreateShellContent();
+        }
+
+        private void OnShellNavigated(object sender, ShellNavigatedEventArgs e) => CreateShellContent();
+
+        private void CreateShellContent()
+        {
+            if (shell?.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController content)
+                content.GetOrCreateContent();
+        }
+
         /// <summary>Stops showing the pages' dialogs (the activity hosts another application).</summary>
         public void Detach()
         {
+            if (shell != null)
+                shell.Navigated -= OnShellNavigated;
             MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);
