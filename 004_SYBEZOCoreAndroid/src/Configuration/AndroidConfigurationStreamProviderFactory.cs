@@ -1,4 +1,5 @@
 using System;
+using System.Composition;
 using Android.Content;
 using SYBEZO.Core.Configuration;
 
@@ -8,9 +9,15 @@ namespace SYBEZO.Core.Android.Configuration
     /// Creates configuration stream providers for Android, passing each one the same context
     /// delegate.
     /// </summary>
+    [Export(typeof(IConfigurationStreamProviderFactory))]
     public class AndroidConfigurationStreamProviderFactory : IConfigurationStreamProviderFactory
     {
         private readonly Func<Context> _contextProvider;
+
+        [ImportingConstructor]
+        public AndroidConfigurationStreamProviderFactory() : this(() => global::Android.App.Application.Context)
+        {
+        }
 
         public AndroidConfigurationStreamProviderFactory(Func<Context> contextProvider)
         {
