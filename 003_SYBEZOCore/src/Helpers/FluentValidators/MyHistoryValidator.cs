@@ -1,0 +1,20 @@
+using System.Composition;
+using FluentValidation;
+using SYBEZO.Core.ViewModels;
+
+namespace SYBEZO.Core.Helpers.FluentValidators
+{
+    /// <summary>
+    /// The filter's date range must not start after it ends; the days are compared, not the times.
+    /// </summary>
+    [Export(typeof(IMyHistoryValidator))]
+    public class MyHistoryValidator : AbstractValidator<MyHistoryPageVM>, IMyHistoryValidator
+    {
+        public MyHistoryValidator()
+        {
+            RuleFor(vm => vm.FromDate)
+                .Must((vm, fromDate) => fromDate.Date <= vm.ToDate.Date)
+                .WithMessage("The start date must not be after the end date.");
+        }
+    }
+}
