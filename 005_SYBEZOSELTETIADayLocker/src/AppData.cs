@@ -18,6 +18,20 @@ namespace SYBEZO.SELTETIA.DayLocker
     [Export(typeof(IAppData))]
     public class AppData : IAppData
     {
+        /// <summary>
+        /// The container builds AppData here: a BaseUrl in the app's configuration replaces the
+        /// server address before AppSetup copies it.
+        /// </summary>
+        [ImportingConstructor]
+        public AppData(IConfigurationManager configurationManager) : this()
+        {
+            var config = AsyncHelper.RunSync(() => configurationManager.GetAsync(CancellationToken.None));
+            if (!string.IsNullOrEmpty(config?.BaseUrl))
+            {
+                ApiBaseUrl = config.BaseUrl;
+            }
+        }
+
         public AppData()
         {
             // AppSetup copies this value along with the other settings, so changing it later here
@@ -61,23 +75,6 @@ namespace SYBEZO.SELTETIA.DayLocker
             TZServicesUrl = "https://www.lockerservice.example/corporate/";
 
             FCMSenderId = "YOUR_FCM_SENDER_ID";
-        }
-
-        [Import]
-        public IConfigurationManager ConfigurationManager { get; set; }
-
-        /// <summary>
-        /// A BaseUrl in the app's configuration replaces the server address before AppSetup
-        /// copies it.
-        /// </summary>
-        [OnImportsSatisfied]
-        public void OnImportsSatisfied()
-        {
-            var config = AsyncHelper.RunSync(() => ConfigurationManager.GetAsync(CancellationToken.None));
-            if (!string.IsNullOrEmpty(config?.BaseUrl))
-            {
-                ApiBaseUrl = config.BaseUrl;
-            }
         }
 
         public AppType AppType { get; set; }

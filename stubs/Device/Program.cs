@@ -1,8 +1,8 @@
-// Stand-in for the phone (an Android device with the app installed). It installs the app's data
-// and assets folders, runs the main thread, launches the app's launcher activity as Android does
-// (OnCreate, OnStart, OnResume), then takes one command a line from stdin so that scripts can
-// drive it: read the screen, touch it, switch radios, put beacons in the air, deliver pushes.
-// Type `help` for the commands.
+// Stand-in for the phone (an Android device with the app installed). It installs the app (its
+// manifest, string resources, data and assets folders), runs the main thread, launches the
+// manifest's launcher activity as Android does (OnCreate, OnStart, OnResume), then takes one
+// command a line from stdin so that scripts can drive it: read the screen, touch it, switch
+// radios, put beacons in the air, deliver pushes. Type `help` for the commands.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -11,7 +11,10 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Xml.Linq;
 using Android.App;
+using Android.Content.PM;
+using Android.Content.Res;
 using Firebase.Messaging;
 using Phone;
 using Xamarin.Forms;
@@ -44,11 +47,17 @@ namespace PhoneDevice
   newtoken                    the push token changes (the messaging service's OnNewToken)
   sleep / resume              the app leaves the screen / comes back
   wait <ms>                   let the app run
-  waitfor <text> [ms]         wait until the screen shows text (default 10000 ms)
+  waitfor <text> [ms]         wait until the screen shows text (default 10000 ms; quote a text
+                              that ends in a number)
   log                         print the phone's new log lines
-  help, quit";
+  help, quit
+Options: --data DIR (app data, default under the temp folder), --fresh (clear it first),
+  --config FILE (installed as the asset config.json), --activity TYPE (instead of the launcher),
+  --app ASSEMBLY.dll (load another app assembly beside the referenced ones)";
 
+        private static readonly XNamespace AndroidNs = "http://schemas.android.com/apk/res/android";
         private static MainLoop loop;
+        private static XDocument manifest;
         private static Activity activity;
         private static List<Assembly> app;
         private static int logSeen, toastsSeen;
@@ -80,6 +89,7 @@ namespace PhoneDevice
             loop = new MainLoop();
             PhoneState.MainThread = loop;
             app = AppAssemblies(extra);
+            ReadPackage(extra.Count > 0 ? Path.GetDirectoryName(extra[0]) : AppContext.BaseDirectory);
             var launcher = FindLauncher(activityName);
             if (launcher == null)
             {
@@ -87,20 +97,13 @@ namespace PhoneDevice
                 return 1;
             }
             Console.WriteLine("launching " + launcher.FullName);
-            try
+            loop.Run(() => RunApp(() =>
             {
-                loop.Run(() =>
-                {
-                    activity = (Activity)Activator.CreateInstance(launcher);
-                    activity.PerformCreate(null);
-                    activity.PerformStart();
-                    activity.PerformResume();
-                });
-            }
-            catch (Exception e)
-            {
-                Crash(e);
-            }
+                activity = (Activity)Activator.CreateInstance(launcher);
+                activity.PerformCreate(null);
+                activity.PerformStart();
+                activity.PerformResume();
+            }));
             loop.Settle();
 
             string line;
@@ -135,6 +138,19 @@ namespace PhoneDevice
             PhoneState.WriteLog("crash: " + e.GetType().FullName + ": " + e.Message);
         }
 
+        /// <summary>Runs the app's code: what it throws is a crash of the app, not a wrong command.</summary>
+        private static void RunApp(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception e)
+            {
+                Crash(e is TargetInvocationException && e.InnerException != null ? e.InnerException : e);
+            }
+        }
+
         private static void Install(string data, bool fresh, string config)
         {
             if (fresh && Directory.Exists(data))
@@ -165,8 +181,9 @@ namespace PhoneDevice
                     if (assembly.GetReferencedAssemblies().Any(r => r.Name == "Mono.Android"))
                         found.Add(assembly);
                 }
-                catch (BadImageFormatException)
+                catch (Exception)
                 {
+                    // Not an assembly this runtime can load: not part of the app.
                 }
             }
             found.AddRange(extra.Select(Assembly.LoadFrom));
@@ -177,12 +194,48 @@ namespace PhoneDevice
             app.SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } })
                .Where(t => baseType.IsAssignableFrom(t) && !t.IsAbstract);
 
+        /// <summary>Installs the package: its manifest (name, version) and its string resources, by the ids the app was built with.</summary>
+        private static void ReadPackage(string folder)
+        {
+            var path = Path.Combine(folder, "AndroidManifest.xml");
+            if (File.Exists(path))
+            {
+                manifest = XDocument.Load(path);
+                PackageManager.Installed.PackageName = (string)manifest.Root.Attribute("package") ?? PackageManager.Installed.PackageName;
+                PackageManager.Installed.VersionName = (string)manifest.Root.Attribute(AndroidNs + "versionName") ?? PackageManager.Installed.VersionName;
+            }
+            var values = Path.Combine(folder, "Resources", "values");
+            if (!Directory.Exists(values))
+                return;
+            var ids = AppTypes(typeof(object)).Where(t => t.Name == "String" && t.DeclaringType?.Name == "Resource")
+                .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.IsLiteral && f.FieldType == typeof(int)))
+                .GroupBy(f => f.Name).ToDictionary(g => g.Key, g => (int)g.First().GetRawConstantValue());
+            foreach (var file in Directory.GetFiles(values, "*.xml"))
+            {
+                foreach (var text in XDocument.Load(file).Root.Elements("string"))
+                {
+                    if (ids.TryGetValue((string)text.Attribute("name") ?? string.Empty, out var id))
+                        lock (Resources.App.Strings) Resources.App.Strings[id] = text.Value;
+                }
+            }
+        }
+
+        /// <summary>The class of the manifest's component (activity, service) whose intent filter has the action (and category).</summary>
+        private static Type Declared<T>(string element, string action, string category = null)
+        {
+            string Name(XElement e) => (string)e.Attribute(AndroidNs + "name");
+            var declared = manifest?.Descendants(element).FirstOrDefault(e =>
+                e.Descendants("action").Any(a => Name(a) == action) && (category == null || e.Descendants("category").Any(c => Name(c) == category)));
+            return declared == null ? null : AppTypes(typeof(T)).FirstOrDefault(t => t.FullName == Name(declared));
+        }
+
+        /// <summary>The activity Android starts: the manifest's MAIN/LAUNCHER one, else the one marked MainLauncher.</summary>
         private static Type FindLauncher(string name)
         {
-            var activities = AppTypes(typeof(Activity)).ToList();
             if (name != null)
-                return activities.FirstOrDefault(t => t.FullName == name || t.Name == name);
-            return activities.FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+                return AppTypes(typeof(Activity)).FirstOrDefault(t => t.FullName == name || t.Name == name);
+            return Declared<Activity>("activity", "android.intent.action.MAIN", "android.intent.category.LAUNCHER")
+                ?? AppTypes(typeof(Activity)).FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
         }
 
         private static Page TopPage() =>
@@ -218,17 +271,17 @@ namespace PhoneDevice
                         var target = Find(Screen.Read(TopPage()).Taps, rest, "button, item or view", t => t.Text ?? string.Empty, t => t.Element.StyleId ?? string.Empty);
                         if (target.Element is VisualElement visual && !visual.IsEnabled || target.Element is MenuItem menu && !menu.IsEnabled)
                             throw new InvalidOperationException("'" + target.Text + "' is disabled");
-                        target.Act();
+                        RunApp(target.Act);
                     });
                     break;
                 case "select":
-                    loop.Run(() => Find(Screen.Read(TopPage()).Items, rest, "list item", t => t.Text ?? string.Empty, t => string.Empty).Act());
+                    loop.Run(() => RunApp(Find(Screen.Read(TopPage()).Items, rest, "list item", t => t.Text ?? string.Empty, t => string.Empty).Act));
                     break;
                 case "refresh":
                     loop.Run(() =>
                     {
                         var refresher = Screen.Read(TopPage()).Refreshers.FirstOrDefault() ?? throw new InvalidOperationException("nothing to refresh on screen");
-                        refresher.Act();
+                        RunApp(refresher.Act);
                     });
                     break;
                 case "answer":
@@ -238,16 +291,16 @@ namespace PhoneDevice
                         var index = int.TryParse(rest, out var n) ? n - 1 : dialog.Buttons.FindIndex(b => string.Equals(b, rest, StringComparison.OrdinalIgnoreCase));
                         if (index < 0 || index >= dialog.Buttons.Count)
                             throw new ArgumentException("the dialog has no button '" + rest + "'");
-                        PhoneState.Press(index);
+                        RunApp(() => PhoneState.Press(index));
                     });
                     break;
                 case "back":
                     loop.Run(() =>
                     {
                         if (activity is FormsAppCompatActivity forms)
-                            forms.OnBackPressed();
-                        else if (TopPage() is Page page && !page.SendBackButtonPressed() && page.Navigation.ModalStack.Count > 0)
-                            page.Navigation.PopModalAsync();
+                            RunApp(forms.OnBackPressed);
+                        else if (TopPage() is Page page)
+                            RunApp(() => page.SendBackButtonPressed());
                     });
                     break;
                 case "flyout":
@@ -255,10 +308,10 @@ namespace PhoneDevice
                     {
                         if (!(Application.Current?.MainPage is Shell shell))
                             throw new InvalidOperationException("the app has no shell");
-                        shell.FlyoutIsPresented = true;
+                        RunApp(() => shell.FlyoutIsPresented = true);
                     });
                     loop.Settle();
-                    Console.WriteLine(ScreenText(false));
+                    Console.WriteLine(ScreenText(true));
                     break;
                 case "beacon":
                     if (words.Count < 3)
@@ -301,10 +354,10 @@ namespace PhoneDevice
                     Deliver(service => service.OnNewToken(token));
                     break;
                 case "sleep":
-                    loop.Run(() => { activity.PerformPause(); activity.PerformStop(); });
+                    loop.Run(() => RunApp(() => { activity.PerformPause(); activity.PerformStop(); }));
                     break;
                 case "resume":
-                    loop.Run(() => { activity.PerformStart(); activity.PerformResume(); });
+                    loop.Run(() => RunApp(() => { activity.PerformStart(); activity.PerformResume(); }));
                     break;
                 case "wait":
                     Thread.Sleep(int.Parse(rest));
@@ -342,10 +395,13 @@ namespace PhoneDevice
         /// <summary>The app's messaging service (the one whose intent filter takes Firebase messages) gets a call off the main thread.</summary>
         private static void Deliver(Action<FirebaseMessagingService> call)
         {
-            var type = AppTypes(typeof(FirebaseMessagingService)).FirstOrDefault()
+            var type = Declared<FirebaseMessagingService>("service", "com.google.firebase.MESSAGING_EVENT")
+                ?? AppTypes(typeof(FirebaseMessagingService)).FirstOrDefault(t => t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains("com.google.firebase.MESSAGING_EVENT")))
                 ?? throw new InvalidOperationException("the app has no Firebase messaging service");
-            var service = loop.Run(() => (FirebaseMessagingService)Activator.CreateInstance(type));
-            Task.Run(() => call(service)).GetAwaiter().GetResult();
+            FirebaseMessagingService service = null;
+            loop.Run(() => RunApp(() => service = (FirebaseMessagingService)Activator.CreateInstance(type)));
+            if (service != null)
+                Task.Run(() => RunApp(() => call(service))).GetAwaiter().GetResult();
         }
 
         /// <summary>The screen and the phone's overlays: dialog, loading, toasts since last shown, notifications, badge.</summary>

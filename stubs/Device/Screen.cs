@@ -23,6 +23,7 @@ namespace PhoneDevice
 
     internal sealed class Screen
     {
+        private static readonly Regex Touchable = new Regex(@"^\s*(button|switch|checkbox|tap|entry|toolbar|flyout) \d+: ");
         public readonly List<string> Lines = new List<string>();
         public readonly List<Target> Taps = new List<Target>();
         public readonly List<Target> Entries = new List<Target>();
@@ -40,7 +41,7 @@ namespace PhoneDevice
             var page = screen.Page = Shown(top);
             if (page == null)
             {
-                screen.Lines.Add("(nothing on screen)");
+                screen.Lines.Add("(blank: no page shown yet)");
                 return screen;
             }
             screen.Lines.Add("== " + (page.Title ?? string.Empty) + " ==");
@@ -48,8 +49,8 @@ namespace PhoneDevice
                 screen.Walk(titleView, 1);
             foreach (var item in page.ToolbarItems)
                 screen.Tap("toolbar", item.Text, item, () => ((IMenuItemController)item).Activate(), 1, item.IsEnabled);
-            if (page is ContentPage content)
-                screen.Walk(content.Content, 1);
+            foreach (var child in page is ContentPage content ? new Element[] { content.Content } : Children(page))
+                screen.Walk(child, 1);
             if (shell != null && shell.FlyoutIsPresented)
                 screen.Flyout(shell);
             return screen;
@@ -61,15 +62,9 @@ namespace PhoneDevice
             switch (page)
             {
                 case Shell shell:
-                    if (shell.CurrentPage == null && shell.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController content)
-                        content.GetOrCreateContent();
                     return shell.CurrentPage == null ? null : Shown(shell.CurrentPage);
                 case NavigationPage navigation:
                     return navigation.CurrentPage == null ? navigation : Shown(navigation.CurrentPage);
-                case TabbedPage tabbed:
-                    return tabbed.CurrentPage == null ? tabbed : Shown(tabbed.CurrentPage);
-                case FlyoutPage flyout:
-                    return Shown(flyout.IsPresented ? flyout.Flyout : flyout.Detail);
                 default:
                     return page;
             }
@@ -86,7 +81,7 @@ namespace PhoneDevice
                 {
                     var text = element is BaseShellItem item ? item.Title : (element as MenuItem)?.Text;
                     var current = element == shell.CurrentItem || element == shell.CurrentItem?.CurrentItem;
-                    Tap("flyout", text + (current ? " *" : string.Empty), element, () => controller.OnFlyoutItemSelected(element), 1, true);
+                    Tap("flyout", text, element, () => controller.OnFlyoutItemSelected(element), 1, true, current ? " *" : string.Empty);
                 }
             }
             Walk(controller.FlyoutFooter, 1);
@@ -94,10 +89,10 @@ namespace PhoneDevice
 
         private void Add(int depth, string line) => Lines.Add(new string(' ', depth * 2) + line);
 
-        private void Tap(string kind, string text, Element element, Action act, int depth, bool enabled)
+        private void Tap(string kind, string text, Element element, Action act, int depth, bool enabled, string note = "")
         {
             Taps.Add(new Target { Text = text, Element = element, Act = act });
-            Add(depth, kind + " " + Taps.Count + ": " + text + (enabled ? string.Empty : " (disabled)"));
+            Add(depth, kind + " " + Taps.Count + ": " + text + note + (enabled ? string.Empty : " (disabled)"));
         }
 
         private void Walk(Element element, int depth)
@@ -107,33 +102,21 @@ namespace PhoneDevice
             var children = true;
             if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is TapGestureRecognizer tap)
             {
-                Tap("tap", Texts(view, false), view, () => tap.SendTapped(view), depth, view.IsEnabled);
+                Tap("tap", Texts(view), view, () => tap.SendTapped(view), depth, view.IsEnabled);
                 if (element is Label || element is Image)
                     return;
             }
             switch (element)
             {
                 case Label label:
-                    var text = label.FormattedText?.ToString() ?? label.Text;
-                    if (label.TextType == TextType.Html && text != null)
-                        text = System.Net.WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", " "));
-                    if (!string.IsNullOrWhiteSpace(text))
-                        Add(depth, Regex.Replace(text.Trim(), @"\s+", " "));
+                    if (LabelText(label).Length > 0)
+                        Add(depth, LabelText(label));
                     break;
                 case Entry entry:
                     Field("entry", entry, entry.Placeholder, entry.Text, entry.IsPassword, depth);
                     break;
-                case Editor editor:
-                    Field("editor", editor, editor.Placeholder, editor.Text, false, depth);
-                    break;
-                case SearchBar search:
-                    Field("search", search, search.Placeholder, search.Text, false, depth);
-                    break;
                 case Button button:
                     Tap("button", button.Text, button, () => Press((IButtonController)button), depth, button.IsEnabled);
-                    break;
-                case ImageButton imageButton:
-                    Tap("button", "image " + Describe(imageButton.Source), imageButton, () => Press(imageButton), depth, imageButton.IsEnabled);
                     break;
                 case Switch toggle:
                     Tap("switch", toggle.IsToggled ? "on" : "off", toggle, () => toggle.IsToggled = !toggle.IsToggled, depth, toggle.IsEnabled);
@@ -148,18 +131,8 @@ namespace PhoneDevice
                     if (box.Color != Color.Default)
                         Add(depth, "box: " + box.Color.ToHex());
                     break;
-                case ActivityIndicator indicator:
-                    if (indicator.IsRunning)
-                        Add(depth, "(busy)");
-                    break;
-                case ProgressBar progress:
-                    Add(depth, "progress: " + Math.Round(progress.Progress * 100) + "%");
-                    break;
                 case DatePicker date:
                     Add(depth, "date: " + date.Date.ToString(date.Format ?? "d"));
-                    break;
-                case TimePicker time:
-                    Add(depth, "time: " + time.Time);
                     break;
                 case Picker picker:
                     Add(depth, "picker " + (picker.Title ?? string.Empty) + ": " + (picker.SelectedItem != null ? picker.ItemDisplayBinding == null ? picker.SelectedItem.ToString() : picker.Items[picker.SelectedIndex] : "-"));
@@ -174,9 +147,7 @@ namespace PhoneDevice
                         Refreshers.Add(new Target { Element = list, Act = () => { if (!list.IsRefreshing) list.BeginRefresh(); } });
                     if (list.IsRefreshing)
                         Add(depth, "(refreshing)");
-                    WalkHeader(list.Header, list.HeaderTemplate, list, depth);
                     List(list, list.ItemsSource, list.IsGroupingEnabled, list.ItemTemplate, list.GroupHeaderTemplate, list.GroupDisplayBinding, null, null, depth);
-                    WalkHeader(list.Footer, list.FooterTemplate, list, depth);
                     children = false;
                     break;
                 case ItemsView items:
@@ -189,9 +160,8 @@ namespace PhoneDevice
             }
             if (!children)
                 return;
-            var next = element is Label || element is Button || element is Entry ? Enumerable.Empty<Element>() : Children(element);
-            foreach (var child in next)
-                Walk(child, depth + (element is Layout || element is ContentView || element is ScrollView ? 0 : 1));
+            foreach (var child in Children(element))
+                Walk(child, depth);
         }
 
         private static IEnumerable<Element> Children(Element element)
@@ -286,9 +256,9 @@ namespace PhoneDevice
             inner.Taps.AddRange(Taps);
             inner.Entries.AddRange(Entries);
             inner.Walk(made, 0);
-            Add(depth, title + string.Join(" | ", inner.Lines.Where(l => !Regex.IsMatch(l.TrimStart(), @"^(button|switch|checkbox|tap|entry|editor) \d+"))));
-            foreach (var line in inner.Lines.Where(l => Regex.IsMatch(l.TrimStart(), @"^(button|switch|checkbox|tap|entry|editor) \d+")))
-                Add(depth + 1, line.TrimStart());
+            Add(depth, title + string.Join(" | ", inner.Lines.Where(l => !Touchable.IsMatch(l))));
+            foreach (var line in inner.Lines.Where(l => Touchable.IsMatch(l)))
+                Add(depth + 1, line);
             Taps.Clear();
             Taps.AddRange(inner.Taps);
             Entries.Clear();
@@ -309,8 +279,6 @@ namespace PhoneDevice
             {
                 case ViewCell cell: return cell.View;
                 case TextCell text: return new StackLayout { Parent = list, BindingContext = item, Children = { new Label { Text = text.Text }, new Label { Text = text.Detail } } };
-                case SwitchCell toggle: return new Label { Text = toggle.Text + ": " + (toggle.On ? "on" : "off") };
-                case EntryCell entry: return new Label { Text = entry.Label + ": " + entry.Text };
                 default: return content;
             }
         }
@@ -339,27 +307,27 @@ namespace PhoneDevice
             }
         }
 
-        /// <summary>The texts a view shows, on one line.</summary>
-        private static string Texts(Element element, bool gestures = true)
+        /// <summary>The texts a view shows (not what can be touched in it), on one line.</summary>
+        private static string Texts(Element element)
         {
-            if (element == null)
-                return string.Empty;
-            var inner = new Screen();
-            if (!gestures && element is View view)
+            switch (element)
             {
-                // The view's own content, read without its tap gesture.
-                if (view is Label || view is Image)
-                {
-                    var copy = new Screen();
-                    copy.Lines.Add(view is Label label ? label.FormattedText?.ToString() ?? label.Text : "image: " + Describe(((Image)view).Source));
-                    return copy.Lines[0];
-                }
-                foreach (var child in Children(view))
-                    inner.Walk(child, 0);
-                return string.Join(" | ", inner.Lines.Select(l => l.Trim()));
+                case null: return string.Empty;
+                case Label label: return LabelText(label);
+                case Image image: return "image: " + Describe(image.Source);
             }
-            inner.Walk(element, 0);
-            return string.Join(" | ", inner.Lines.Select(l => l.Trim()));
+            var inner = new Screen();
+            foreach (var child in Children(element))
+                inner.Walk(child, 0);
+            return string.Join(" | ", inner.Lines.Select(l => l.Trim()).Where(l => !Touchable.IsMatch(l)));
+        }
+
+        private static string LabelText(Label label)
+        {
+            var text = label.FormattedText?.ToString() ?? label.Text ?? string.Empty;
+            if (label.TextType == TextType.Html)
+                text = System.Net.WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", " "));
+            return Regex.Replace(text, @"\s+", " ").Trim();
         }
 
         private static string Describe(ImageSource source)

@@ -4,7 +4,6 @@
 // their appearing/disappearing when shown or hidden; the hardware back goes to the page on top.
 using System;
 using System.ComponentModel;
-using System.Linq;
 using Android.OS;
 using Phone;
 
@@ -40,13 +39,13 @@ namespace Xamarin.Forms.Platform.Android
                 platform.Detach();
             }
             this.application = application;
-            platform = new PhonePlatform(application) { Visible = state == State.Resumed };
+            platform = new PhonePlatform(application);
             application.NavigationProxy.Inner = platform;
             application.PropertyChanging += OnAppPropertyChanging;
             application.PropertyChanged += OnAppPropertyChanged;
             platform.ShowMainPage();
-            if (platform.Visible)
-                application.MainPage?.SendAppearing();
+            if (state == State.Resumed)
+                platform.Appear();
         }
 
         protected override void OnStart()
@@ -74,8 +73,7 @@ namespace Xamarin.Forms.Platform.Android
             if (platform != null && !platform.Visible)
             {
                 // The page's views are attached to the window now: it appears.
-                platform.Visible = true;
-                platform.CurrentPage?.SendAppearing();
+                platform.Appear();
             }
         }
 
@@ -121,16 +119,17 @@ namespace Xamarin.Forms.Platform.Android
 
         private void OnAppPropertyChanging(object sender, PropertyChangingEventArgs e)
         {
-            if (e.PropertyName == nameof(Application.MainPage) && platform.Visible && platform.ModalStack.Count == 0)
-                application.MainPage?.SendDisappearing();
+            if (e.PropertyName == nameof(Application.MainPage) && platform.Visible)
+                platform.CurrentPage?.SendDisappearing();
         }
 
+        /// <summary>A new main page replaces everything shown, the modal pages too.</summary>
         private void OnAppPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName != nameof(Application.MainPage))
                 return;
             platform.ShowMainPage();
-            if (platform.Visible && platform.ModalStack.Count == 0)
+            if (platform.Visible)
                 application.MainPage?.SendAppearing();
         }
     }

@@ -4,6 +4,7 @@
 // DisplayActionSheet and DisplayPromptAsync as dialogs on the phone.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Phone;
@@ -20,6 +21,7 @@ namespace Xamarin.Forms.Platform.Android
         public PhonePlatform(Application application)
         {
             this.application = application;
+            application.DescendantAdded += OnDescendantAdded;
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (sender, args) =>
             {
                 var dialog = new Dialog { Title = args.Title, Message = args.Message };
@@ -52,33 +54,64 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
-        /// Shows the application's main page. A shell's current content page is created as the
-        /// shell renderer does, now and after each navigation of the shell.
+        /// Takes the application's main page. A shell's current content page is created as the
+        /// shell renderer does (its fragments are committed later on the main thread), when the
+        /// activity is on screen and whenever the shell moves on. The shell sends its Navigated
+        /// event only once that page has appeared.
         /// </summary>
         public void ShowMainPage()
         {
+            modals.Clear();
             if (shell != null)
-                shell.Navigated -= OnShellNavigated;
+                shell.PropertyChanged -= OnShellPropertyChanged;
+            Enable(application.MainPage);
+            foreach (var element in application.MainPage?.Descendants() ?? Enumerable.Empty<Element>())
+                Enable(element);
             shell = application.MainPage as Shell;
             if (shell == null)
                 return;
-            shell.Navigated += OnShellNavigated;
-            CreateShellContent();
+            shell.PropertyChanged += OnShellPropertyChanged;
+            Device.BeginInvokeOnMainThread(CreateShellContent);
         }
 
-        private void OnShellNavigated(object sender, ShellNavigatedEventArgs e) => CreateShellContent();
+        /// <summary>The activity's window shows the page on top.</summary>
+        public void Appear()
+        {
+            Visible = true;
+            CurrentPage?.SendAppearing();
+            Device.BeginInvokeOnMainThread(CreateShellContent);
+        }
+
+        private void OnShellPropertyChanged(object sender, PropertyChangedEventArgs e)
+        {
+            if (e.PropertyName == nameof(Shell.CurrentItem) || e.PropertyName == nameof(Shell.CurrentState))
+                Device.BeginInvokeOnMainThread(CreateShellContent);
+        }
 
         private void CreateShellContent()
         {
-            if (shell?.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController content)
+            if (Visible && shell?.CurrentItem?.CurrentItem?.CurrentItem is IShellContentController content)
                 content.GetOrCreateContent();
         }
+
+        /// <summary>
+        /// A page with a renderer is "platform enabled": only then does it send its alerts and
+        /// action sheets (until then Forms keeps them pending). Every page in the app gets it.
+        /// </summary>
+        private static void Enable(Element element)
+        {
+            if (element is Page page)
+                page.IsPlatformEnabled = true;
+        }
+
+        private void OnDescendantAdded(object sender, ElementEventArgs e) => Enable(e.Element);
 
         /// <summary>Stops showing the pages' dialogs (the activity hosts another application).</summary>
         public void Detach()
         {
+            application.DescendantAdded -= OnDescendantAdded;
             if (shell != null)
-                shell.Navigated -= OnShellNavigated;
+                shell.PropertyChanged -= OnShellPropertyChanged;
             MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);
@@ -101,6 +134,9 @@ namespace Xamarin.Forms.Platform.Android
             if (Visible)
                 below?.SendDisappearing();
             modals.Add(modal);
+            Enable(modal);
+            foreach (var element in modal.Descendants())
+                Enable(element);
             if (Visible)
                 modal.SendAppearing();
             return Task.CompletedTask;
