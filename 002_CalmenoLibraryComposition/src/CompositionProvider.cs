@@ -85,18 +85,17 @@ namespace Calmeno.Library.Composition
 
                 // Create a container for the parts and programs.
                 var configuration = new ContainerConfiguration().WithAssemblies(assemblies);
-                using (var host = configuration.CreateContainer())
-                {
-                    // The host must be stored on Current before RegisterVMLocator, because the
-                    // MEFViewModelResolver constructor satisfies its imports through Current.
-                    CompositionProvider.Current.LoadHost(host);
+                // The host lives on with the app: view models are created from it later.
+                var host = configuration.CreateContainer();
+                // The host must be stored on Current before RegisterVMLocator, because the
+                // MEFViewModelResolver constructor satisfies its imports through Current.
+                CompositionProvider.Current.LoadHost(host);
 
 
-                    host.SatisfyImports(obj);
-                    // Runs after obj's imports are filled, so the resolver's factory list comes
-                    // from the same host.
-                    RegisterVMLocator();
-                }
+                host.SatisfyImports(obj);
+                // Runs after obj's imports are filled, so the resolver's factory list comes
+                // from the same host.
+                RegisterVMLocator();
             }
         }
 

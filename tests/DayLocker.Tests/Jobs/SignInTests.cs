@@ -1,4 +1,6 @@
 using System.IO;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace DayLocker.Tests.Jobs
@@ -10,32 +12,79 @@ namespace DayLocker.Tests.Jobs
     {
         private const string SignIn = @"
 waitfor ""Sign in""
-screen
 type ""User ID"" alice@example.com
 type Password Alice#2024
 tap ""Sign in""
 waitfor ""Locker A12"" 20000
-screen
 ";
 
+        private static JObject Preferences(string phone) =>
+            JObject.Parse(File.ReadAllText(Path.Combine(phone, "RunningAssistant.preferences.json")));
+
         [Fact]
-        public void SignIn_ShowsTheUsersReservations_AndASecondStartStaysSignedIn()
+        public void SignIn_RefusesAWrongPassword_ThenShowsTheUsersReservations_AndAStartAgainStaysSignedIn()
         {
             using var server = new LockerServer();
             var phone = Run.NewPhone();
 
-            var first = Run.Phone(server, phone, SignIn);
+            var refused = Run.Phone(server, phone, @"
+waitfor ""Sign in""
+screen
+type ""User ID"" alice@example.com
+type Password wrong
+tap ""Sign in""
+waitfor ""-- dialog --""
+screen");
+            Assert.Contains("== Sign in ==", refused);
+            Assert.Contains("POST /api/auth/login -> 401", server.Log);
+            Assert.Contains("Sign-in failed.", refused);
+            Assert.Equal("", (string)Preferences(phone)["AuthToken"] ?? "");
 
-            Assert.Contains("== Sign in ==", first);
-            Assert.Contains("POST /api/auth/login -> 200", server.Log);
-            Assert.Contains("Harbour Mall Kiosk", first);
-            Assert.Contains("Push notification registered successfully.", first);
-            Assert.Contains("\"DeviceToken\"", server.State());
-            Assert.Contains("ALICE@EXAMPLE.COM", File.ReadAllText(Path.Combine(phone, "RunningAssistant.preferences.json")).ToUpperInvariant());
+            var signedIn = Run.Phone(server, phone, SignIn + "screen");
+            Assert.Contains("Harbour Mall Kiosk", signedIn);
+            Assert.Contains("Push notification registered successfully.", signedIn);
+            var preferences = Preferences(phone);
+            Assert.Equal("alice@example.com", (string)preferences["UserName"]);
+            Assert.Equal("482913", (string)preferences["LockerAccessCode"]);
+            Assert.Contains((string)preferences["DeviceToken"], server.State());
 
-            var second = Run.Phone(server, phone, "waitfor \"Locker A12\" 20000\nscreen");
-            Assert.DoesNotContain("timeout waiting", second);
-            Assert.DoesNotContain("== Sign in ==", second);
+            var again = Run.Phone(server, phone, "waitfor \"Locker A12\" 20000\nscreen");
+            Assert.DoesNotContain("timeout waiting", again);
+            Assert.DoesNotContain("== Sign in ==", again);
+        }
+
+        [Fact]
+        public void SignOut_FromTheMenu_EndsTheSessionOnTheServer_AndARevokedTokenSendsBackToSignIn()
+        {
+            using var server = new LockerServer();
+            var phone = Run.NewPhone();
+
+            var signedOut = Run.Phone(server, phone, SignIn + @"
+sleep
+resume
+wait 1000
+flyout
+tap ""Sign out""
+waitfor ""== Sign in =="" 10000
+screen");
+            Assert.DoesNotContain("timeout waiting", signedOut);
+            Assert.Contains("POST /api/pushnotificationregistrations/deregister -> 200", server.Log);
+            Assert.Contains("POST /api/auth/logout -> 200", server.Log);
+            var preferences = Preferences(phone);
+            Assert.Equal("", (string)preferences["AuthToken"]);
+            Assert.Equal("", (string)preferences["UserName"]);
+
+            // Signed in again, the session is revoked on the server: the next call gets 401.
+            Run.Phone(server, phone, SignIn);
+            var token = (string)JObject.Parse((string)Preferences(phone)["AuthToken"])["AccessToken"];
+            using (var http = new HttpClient())
+            {
+                http.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
+                Assert.True(http.PostAsync(server.ApiUrl + "auth/logout", new StringContent("{}")).Result.IsSuccessStatusCode);
+            }
+            var revoked = Run.Phone(server, phone, "waitfor \"== Sign in ==\" 20000\nscreen");
+            Assert.DoesNotContain("timeout waiting", revoked);
+            Assert.Contains("GET /api/locker/reservations -> 401", server.Log);
         }
     }
 }
