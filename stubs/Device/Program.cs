@@ -33,13 +33,14 @@ namespace PhoneDevice
                               buttons/toolbar/flyout/tappables, list items), dialog, loading,
                               new toasts, notifications, badge
   type <entry> <text>         type into an entry (its number, placeholder or x:Name)
-  tap <target>                tap a button, toolbar item, switch, tappable view or open-flyout
-                              item (its number or text)
+  tap <target>                tap a button, toolbar item, switch, picker (its list opens as a
+                              dialog), tappable view or open-flyout item (its number or text)
   select <item>               select a list item (its number or text)
   refresh                     pull to refresh the list on screen
   answer <button>             press a button of the open dialog (its number or text)
   back                        the hardware back button
   flyout                      open the shell's flyout and print the screen
+  goto <route>                go to a shell route (e.g. //signup), as a link into the app would
   beacon <major> <minor> <distance> [uuid]   put a beacon in the air (or move it)
   nobeacon <major> <minor>    take a beacon out of the air
   bluetooth|location|network on|off          switch the radio, the location permission, the network
@@ -50,10 +51,14 @@ namespace PhoneDevice
   waitfor <text> [ms]         wait until the screen shows text (default 10000 ms; quote a text
                               that ends in a number)
   log                         print the phone's new log lines
+  resource <key>              print an app resource (a colour as #AARRGGBB)
   help, quit
 Options: --data DIR (app data, default under the temp folder), --fresh (clear it first),
   --config FILE (installed as the asset config.json), --activity TYPE (instead of the launcher),
-  --app ASSEMBLY.dll (load another app assembly beside the referenced ones)";
+  --app ASSEMBLY.dll (load another app assembly beside the referenced ones),
+  --app-type TYPE (the app built as another AppType, e.g. Personal or Courier: once the app is
+  composed, its IAppData and the AppSetup copied from it get that type and the main page is set
+  again, which picks that type's shell)";
 
         private static readonly XNamespace AndroidNs = "http://schemas.android.com/apk/res/android";
         private static MainLoop loop;
@@ -65,7 +70,7 @@ Options: --data DIR (app data, default under the temp folder), --fresh (clear it
         public static int Main(string[] args)
         {
             var data = Path.Combine(Path.GetTempPath(), "daylocker-phone", "data");
-            string config = null, activityName = null;
+            string config = null, activityName = null, appType = null;
             var fresh = false;
             var extra = new List<string>();
             for (var i = 0; i < args.Length; i++)
@@ -77,8 +82,9 @@ Options: --data DIR (app data, default under the temp folder), --fresh (clear it
                     case "--config": config = Path.GetFullPath(args[++i]); break;
                     case "--app": extra.Add(Path.GetFullPath(args[++i])); break;
                     case "--activity": activityName = args[++i]; break;
+                    case "--app-type": appType = args[++i]; break;
                     default:
-                        Console.Error.WriteLine("usage: Device [--data DIR] [--fresh] [--config FILE] [--app ASSEMBLY.dll] [--activity TYPE] < script");
+                        Console.Error.WriteLine("usage: Device [--data DIR] [--fresh] [--config FILE] [--app ASSEMBLY.dll] [--activity TYPE] [--app-type TYPE] < script");
                         return 2;
                 }
             }
@@ -101,6 +107,8 @@ Options: --data DIR (app data, default under the temp folder), --fresh (clear it
             {
                 activity = (Activity)Activator.CreateInstance(launcher);
                 activity.PerformCreate(null);
+                if (appType != null)
+                    SetAppType(appType);
                 activity.PerformStart();
                 activity.PerformResume();
             }));
@@ -136,6 +144,21 @@ Options: --data DIR (app data, default under the temp folder), --fresh (clear it
             Console.WriteLine("! app exception: " + e.GetType().FullName + ": " + e.Message);
             Console.Error.WriteLine(e);
             PhoneState.WriteLog("crash: " + e.GetType().FullName + ": " + e.Message);
+        }
+
+        /// <summary>
+        /// The app as a head of another type composes it: IAppData.AppType picks the shell in
+        /// SetMainPage, and AppSetup, built from IAppData during composition, holds the same type.
+        /// The composed app has already set its main page once, so it is set again.
+        /// </summary>
+        private static void SetAppType(string name)
+        {
+            var type = (SYBEZO.Core.AppType)Enum.Parse(typeof(SYBEZO.Core.AppType), name, true);
+            var host = Calmeno.Library.Composition.CompositionProvider.Current.CompositionHost;
+            host.GetExport<SYBEZO.Core.Interfaces.IAppData>().AppType = type;
+            host.GetExport<SYBEZO.Core.Interfaces.IAppSetupEx>().AppType = type;
+            Console.WriteLine("app type " + type);
+            ((SYBEZO.Core.AppBase)Application.Current).SetMainPage();
         }
 
         /// <summary>Runs the app's code: what it throws is a crash of the app, not a wrong command.</summary>
@@ -313,6 +336,14 @@ Options: --data DIR (app data, default under the temp folder), --fresh (clear it
                     loop.Settle();
                     Console.WriteLine(ScreenText(true));
                     break;
+                case "goto":
+                    loop.Run(() =>
+                    {
+                        if (!(Application.Current?.MainPage is Shell shell))
+                            throw new InvalidOperationException("the app has no shell");
+                        RunApp(() => shell.GoToAsync(rest));
+                    });
+                    break;
                 case "beacon":
                     if (words.Count < 3)
                         throw new ArgumentException("beacon <major> <minor> <distance> [uuid]");
@@ -386,6 +417,9 @@ Options: --data DIR (app data, default under the temp folder), --fresh (clear it
                     foreach (var l in lines.Skip(logSeen))
                         Console.WriteLine("  " + l);
                     logSeen = lines.Count;
+                    break;
+                case "resource":
+                    loop.Run(() => Console.WriteLine("  " + rest + ": " + (Application.Current.Resources.TryGetValue(rest, out var value) ? value is Color color ? color.ToHex() : value : "none")));
                     break;
                 default:
                     throw new ArgumentException("unknown command '" + command + "' (try help)");

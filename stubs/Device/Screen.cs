@@ -1,6 +1,6 @@
 // Stand-in for the phone's display and touch screen: reads the page on top (a Shell's current
 // page, a navigation page's top, the top modal) as text lines and numbers what can be touched:
-// buttons, switches, toolbar and flyout items, tappable views (tap), entries (type), list items
+// buttons, switches, pickers, toolbar and flyout items, tappable views (tap), entries (type), list items
 // (select) and pull-to-refresh views (refresh). List items are drawn from the list's ItemsSource
 // through its templates, as the list's renderer would.
 using System;
@@ -135,7 +135,14 @@ namespace PhoneDevice
                     Add(depth, "date: " + date.Date.ToString(date.Format ?? "d"));
                     break;
                 case Picker picker:
-                    Add(depth, "picker " + (picker.Title ?? string.Empty) + ": " + (picker.SelectedItem != null ? picker.ItemDisplayBinding == null ? picker.SelectedItem.ToString() : picker.Items[picker.SelectedIndex] : "-"));
+                    // Tapped, a picker opens its list as a dialog, as Android's does; the answer selects.
+                    Tap("picker", (picker.Title ?? string.Empty) + ": " + (picker.SelectedItem != null ? picker.ItemDisplayBinding == null ? picker.SelectedItem.ToString() : picker.Items[picker.SelectedIndex] : "-"), picker, () =>
+                    {
+                        var dialog = new Phone.Dialog { Title = picker.Title };
+                        dialog.Buttons.AddRange(picker.Items);
+                        dialog.Answer = i => Device.BeginInvokeOnMainThread(() => picker.SelectedIndex = i);
+                        Phone.PhoneState.Show(dialog);
+                    }, depth, picker.IsEnabled);
                     break;
                 case RefreshView refresh:
                     Refreshers.Add(new Target { Element = refresh, Act = () => { if (refresh.IsEnabled && !refresh.IsRefreshing) refresh.IsRefreshing = true; } });
@@ -347,7 +354,16 @@ namespace PhoneDevice
                                 return "no image";
                             var bytes = new MemoryStream();
                             data.CopyTo(bytes);
-                            return bytes.Length + " bytes";
+                            // The bytes are kept beside the app's data, named by their hash, so a
+                            // script or test can look at the picture itself.
+                            var file = Path.Combine(Phone.PhoneState.DataFolder + "-screen",
+                                Convert.ToHexString(System.Security.Cryptography.SHA256.HashData(bytes.ToArray())).Substring(0, 16) + ".png");
+                            if (!File.Exists(file))
+                            {
+                                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                                File.WriteAllBytes(file, bytes.ToArray());
+                            }
+                            return bytes.Length + " bytes (" + file + ")";
                         }
                     }
                     catch (Exception e)

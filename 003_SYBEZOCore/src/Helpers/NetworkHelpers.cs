@@ -29,8 +29,8 @@ namespace SYBEZO.Core.Helpers
         }
 
         /// <summary>
-        /// Also asks url for its headers; any answer counts, while no answer within 5 seconds
-        /// counts as no connection.
+        /// Also asks url for its headers; any answer counts, also the network's own that the site
+        /// can't be reached, while no answer within 5 seconds counts as no connection.
         /// </summary>
         public async Task<bool> HasInternetConnectionWithUrl(string url, bool notify = true)
         {
@@ -41,6 +41,10 @@ namespace SYBEZO.Core.Helpers
             {
                 using (await Client.SendAsync(new HttpRequestMessage(HttpMethod.Head, url)))
                     return true;
+            }
+            catch (HttpRequestException)
+            {
+                return true;
             }
             catch (Exception)
             {

@@ -43,13 +43,14 @@ namespace DayLocker.Tests.Jobs
 
         /// <summary>
         /// Starts the app on a phone whose data folder is dataDir (kept between runs) and runs the
-        /// script; returns what the phone printed.
+        /// script; returns what the phone printed. deviceArgs go to the device as they are (e.g.
+        /// "--app-type Personal").
         /// </summary>
-        public static string Phone(LockerServer server, string dataDir, string script)
+        public static string Phone(LockerServer server, string dataDir, string script, string deviceArgs = null)
         {
             var config = Path.Combine(dataDir + "-config.json");
             File.WriteAllText(config, "{\"BaseUrl\": \"" + server.ApiUrl + "\"}");
-            using var device = Start(Program("Device", "Device"), $"--data \"{dataDir}\" --config \"{config}\"", Path.GetTempPath());
+            using var device = Start(Program("Device", "Device"), $"--data \"{dataDir}\" --config \"{config}\" {deviceArgs}", Path.GetTempPath());
             var error = device.StandardError.ReadToEndAsync();
             device.StandardInput.Write(script.Replace("\r", "") + "\nquit\n");
             device.StandardInput.Close();

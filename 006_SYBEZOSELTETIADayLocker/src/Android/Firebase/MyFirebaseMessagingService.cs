@@ -77,10 +77,11 @@ namespace SYBEZO.SELTETIA.DayLocker.Android.Firebase
             Log.Verbose("FCM", "Token Refresh: " + token);
             // Unregistering always runs first, so a token refresh while signed out or with pushes
             // disabled leaves the device unregistered; registering again happens only when both
-            // conditions below hold.
+            // conditions below hold. The enabled flag is read first: unregistering clears it.
+            var pushEnabled = this.UserPreference.PushNotificationEnabled;
             await this.PlatformService.UnRegisterPushNotification();
            
-            if (this.UserPreference.PushNotificationEnabled && !string.IsNullOrEmpty(this.UserPreference.AuthToken))
+            if (pushEnabled && !string.IsNullOrEmpty(this.UserPreference.AuthToken))
             {
                 await this.PlatformService.RegisterPushNotification();
 
