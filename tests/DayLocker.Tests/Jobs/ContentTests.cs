@@ -10,24 +10,14 @@ namespace DayLocker.Tests.Jobs
     /// </summary>
     public class ContentTests
     {
-        private const string SignIn = @"
-waitfor ""Sign in""
-type ""User ID"" alice@example.com
-type Password Alice#2024
-tap ""Sign in""
-waitfor ""Locker A12"" 20000
-";
-
         private const string HelpText = "Open a locker: stand near the kiosk";
-
-        private static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
 
         [Fact]
         public void Help_ShowsTheServersHelp_BackClosesIt_AndOffline_NothingIsFetched()
         {
             using var server = new LockerServer();
 
-            var screen = Run.Phone(server, Run.NewPhone(), SignIn + @"
+            var screen = Run.Phone(server, Run.NewPhone(), Run.SignIn + @"
 flyout
 tap Help
 waitfor ""Open a locker"" 10000
@@ -50,7 +40,7 @@ screen
             Assert.Contains("== Help ==", offline);
             Assert.Contains("No internet connection.", offline);
             Assert.DoesNotContain(HelpText, offline);
-            Assert.Equal(1, Count(server.Log, "GET /api/mobileappsettings/type//33 -> 200"));
+            Assert.Equal(1, Run.Count(server.Log, "GET /api/mobileappsettings/type//33 -> 200"));
         }
 
         [Fact]
@@ -59,7 +49,7 @@ screen
             using var server = new LockerServer();
             var phone = Run.NewPhone();
 
-            var screen = Run.Phone(server, phone, SignIn + @"
+            var screen = Run.Phone(server, phone, Run.SignIn + @"
 flyout
 tap ""Terms of use""
 waitfor ""reserve a day locker"" 10000
@@ -84,7 +74,7 @@ screen
         {
             using var server = new LockerServer();
 
-            var screen = Run.Phone(server, Run.NewPhone(), SignIn + @"
+            var screen = Run.Phone(server, Run.NewPhone(), Run.SignIn + @"
 flyout
 tap About
 waitfor ""Licences"" 10000
@@ -115,7 +105,7 @@ screen
             var screen = Run.Phone(server, phone, @"
 waitfor ""Sign in""
 resource themeColor
-" + SignIn + @"
+" + Run.SignIn + @"
 wait 1000
 resource themeColor
 flyout

@@ -14,14 +14,6 @@ namespace DayLocker.Tests.Jobs
     /// </summary>
     public class OtherAppTypeTests
     {
-        private const string SignIn = @"
-waitfor ""Sign in""
-type ""User ID"" alice@example.com
-type Password Alice#2024
-tap ""Sign in""
-waitfor ""Locker A12"" 20000
-";
-
         private const string Generic = "--app-type Courier";
         private const string Personal = "--app-type Personal";
 
@@ -32,7 +24,7 @@ waitfor ""Locker A12"" 20000
         private static string SignedInPhone(LockerServer server)
         {
             var phone = Run.NewPhone();
-            var first = Run.Phone(server, phone, SignIn);
+            var first = Run.Phone(server, phone, Run.SignIn);
             Assert.DoesNotContain("timeout waiting", first);
             return phone;
         }
@@ -164,10 +156,10 @@ screen
             Assert.Contains("Reception desk: +44 20 7946 0018", screens[8]);
 
             // The old password no longer signs in; the new one does.
-            var other = Run.Phone(server, Run.NewPhone(), SignIn + "screen\n");
+            var other = Run.Phone(server, Run.NewPhone(), Run.SignIn + "screen\n");
             Assert.Contains("timeout waiting for Locker A12", other);
             Assert.Contains("POST /api/auth/login -> 401", server.Log);
-            var again = Run.Phone(server, Run.NewPhone(), SignIn.Replace("Alice#2024", "Alice#2025"));
+            var again = Run.Phone(server, Run.NewPhone(), Run.SignIn.Replace("Alice#2024", "Alice#2025"));
             Assert.DoesNotContain("timeout waiting", again);
         }
 
@@ -196,6 +188,7 @@ select 1Z999AA10123456784
 waitfor ""Open locker""
 tap ""Open locker""
 waitfor Collected
+wait 3000
 screen
 ", Personal);
 
@@ -241,9 +234,12 @@ goto //signup
 waitfor ""Send verification code""
 type E-mail dave@example.com
 tap ""Send verification code""
-waitfor ""Verification code""
+waitfor ""[Verification code]""
 screen
-tap Back
+", Generic);
+            // Nothing calls the sign-up view model's OnNavigatedTo on a shell route, so a second
+            // visit would keep the code step: the already-registered address goes on a new start.
+            run += Run.Phone(server, Run.NewPhone(), @"
 waitfor ""Sign in""
 goto //signup
 waitfor ""Send verification code""
@@ -255,7 +251,7 @@ answer ""Forgot password""
 waitfor ""== Forgot password ==""
 type E-mail alice@example.com
 tap ""Send verification code""
-waitfor ""Verification code""
+waitfor ""[Verification code]""
 screen
 ", Generic);
 

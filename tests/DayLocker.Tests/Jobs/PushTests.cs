@@ -12,22 +12,9 @@ namespace DayLocker.Tests.Jobs
     /// </summary>
     public class PushTests
     {
-        private const string SignIn = @"
-waitfor ""Sign in""
-type ""User ID"" alice@example.com
-type Password Alice#2024
-tap ""Sign in""
-waitfor ""Locker A12"" 20000
-";
-
-        private static JObject Preferences(string phone) =>
-            JObject.Parse(File.ReadAllText(Path.Combine(phone, "RunningAssistant.preferences.json")));
-
         private static JObject[] Registrations(LockerServer server, string user) =>
             ((JArray)JObject.Parse(server.State())["PushRegistrations"]).Cast<JObject>()
                 .Where(r => (string)r["User"] == user).ToArray();
-
-        private static int Count(string text, string what) => Regex.Matches(text, Regex.Escape(what)).Count;
 
         [Fact]
         public void SignIn_RegistersTheInstallsToken_AndANewTokenRegistersAgain()
@@ -35,7 +22,7 @@ waitfor ""Locker A12"" 20000
             using var server = new LockerServer();
             var phone = Run.NewPhone();
 
-            var screen = Run.Phone(server, phone, SignIn + @"
+            var screen = Run.Phone(server, phone, Run.SignIn + @"
 waitfor ""registered successfully""
 screen
 newtoken
@@ -43,13 +30,13 @@ waitfor ""Push notification registered successfully."" 10000
 screen");
 
             Assert.DoesNotContain("timeout waiting", screen);
-            Assert.Equal(2, Count(screen, "toast: Push notification registered successfully."));
-            Assert.Equal(2, Count(server.Log, "POST /api/pushnotificationregistrations/register -> 200"));
+            Assert.Equal(2, Run.Count(screen, "toast: Push notification registered successfully."));
+            Assert.Equal(2, Run.Count(server.Log, "POST /api/pushnotificationregistrations/register -> 200"));
             Assert.Contains("POST /api/pushnotificationregistrations/deregister -> 200", server.Log);
 
             // One registration is left, the one the app keeps, with the install's current token.
             var registration = Assert.Single(Registrations(server, "alice@example.com"));
-            var preferences = Preferences(phone);
+            var preferences = Run.Preferences(phone);
             Assert.Equal((string)registration["RegistrationId"], (string)preferences["AzureRegistrationID"]);
             Assert.Equal((string)registration["DeviceToken"], (string)preferences["DeviceToken"]);
             Assert.True((bool)preferences["PushNotificationsEnabled"]);
@@ -63,7 +50,7 @@ screen");
             using var server = new LockerServer();
             var phone = Run.NewPhone();
 
-            var signedIn = Run.Phone(server, phone, SignIn + @"
+            var signedIn = Run.Phone(server, phone, Run.SignIn + @"
 push ""Your parcel is ready"" 3
 waitfor ""badge: 3""
 screen
@@ -78,7 +65,7 @@ screen");
             // Reloading the reservations clears the badge.
             var afterRefresh = signedIn.Substring(signedIn.IndexOf("> refresh"));
             Assert.DoesNotContain("badge:", afterRefresh);
-            Assert.Equal(2, Count(server.Log, "GET /api/locker/reservations -> 200"));
+            Assert.Equal(2, Run.Count(server.Log, "GET /api/locker/reservations -> 200"));
 
             var signedOut = Run.Phone(server, phone, @"
 waitfor ""Locker A12"" 20000

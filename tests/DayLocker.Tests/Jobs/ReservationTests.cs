@@ -16,14 +16,7 @@ namespace DayLocker.Tests.Jobs
     public class ReservationTests
     {
         // The list waits 300 ms after showing the groups before it takes a selection or a refresh.
-        private const string SignIn = @"
-waitfor ""Sign in""
-type ""User ID"" alice@example.com
-type Password Alice#2024
-tap ""Sign in""
-waitfor ""Locker A12"" 20000
-wait 1000
-";
+        private const string SignIn = Run.SignIn + "wait 1000\n";
 
         /// <summary>What each `screen` command printed, in order.</summary>
         private static string[] Screens(string transcript) =>

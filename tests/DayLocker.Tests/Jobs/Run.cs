@@ -4,7 +4,9 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 
 namespace DayLocker.Tests.Jobs
 {
@@ -14,6 +16,21 @@ namespace DayLocker.Tests.Jobs
     /// </summary>
     public static class Run
     {
+        /// <summary>Signs the seeded user alice in and waits for her reservations.</summary>
+        public const string SignIn = @"
+waitfor ""Sign in""
+type ""User ID"" alice@example.com
+type Password Alice#2024
+tap ""Sign in""
+waitfor ""Locker A12"" 20000
+";
+
+        /// <summary>The app's shared preferences on the phone.</summary>
+        public static JObject Preferences(string phone) =>
+            JObject.Parse(File.ReadAllText(Path.Combine(phone, "RunningAssistant.preferences.json")));
+
+        public static int Count(string text, string part) => Regex.Matches(text, Regex.Escape(part)).Count;
+
         private static readonly string Root = FindRoot();
         private static readonly string Configuration = AppContext.BaseDirectory.Contains("/Release/") ? "Release" : "Debug";
 

@@ -10,17 +10,6 @@ namespace DayLocker.Tests.Jobs
     /// </summary>
     public class SignInTests
     {
-        private const string SignIn = @"
-waitfor ""Sign in""
-type ""User ID"" alice@example.com
-type Password Alice#2024
-tap ""Sign in""
-waitfor ""Locker A12"" 20000
-";
-
-        private static JObject Preferences(string phone) =>
-            JObject.Parse(File.ReadAllText(Path.Combine(phone, "RunningAssistant.preferences.json")));
-
         [Fact]
         public void SignIn_RefusesAWrongPassword_ThenShowsTheUsersReservations_AndAStartAgainStaysSignedIn()
         {
@@ -38,12 +27,12 @@ screen");
             Assert.Contains("== Sign in ==", refused);
             Assert.Contains("POST /api/auth/login -> 401", server.Log);
             Assert.Contains("Sign-in failed.", refused);
-            Assert.Equal("", (string)Preferences(phone)["AuthToken"] ?? "");
+            Assert.Equal("", (string)Run.Preferences(phone)["AuthToken"] ?? "");
 
-            var signedIn = Run.Phone(server, phone, SignIn + "screen");
+            var signedIn = Run.Phone(server, phone, Run.SignIn + "screen");
             Assert.Contains("Harbour Mall Kiosk", signedIn);
             Assert.Contains("Push notification registered successfully.", signedIn);
-            var preferences = Preferences(phone);
+            var preferences = Run.Preferences(phone);
             Assert.Equal("alice@example.com", (string)preferences["UserName"]);
             Assert.Equal("482913", (string)preferences["LockerAccessCode"]);
             Assert.Contains((string)preferences["DeviceToken"], server.State());
@@ -59,7 +48,7 @@ screen");
             using var server = new LockerServer();
             var phone = Run.NewPhone();
 
-            var signedOut = Run.Phone(server, phone, SignIn + @"
+            var signedOut = Run.Phone(server, phone, Run.SignIn + @"
 sleep
 resume
 wait 1000
@@ -70,13 +59,13 @@ screen");
             Assert.DoesNotContain("timeout waiting", signedOut);
             Assert.Contains("POST /api/pushnotificationregistrations/deregister -> 200", server.Log);
             Assert.Contains("POST /api/auth/logout -> 200", server.Log);
-            var preferences = Preferences(phone);
+            var preferences = Run.Preferences(phone);
             Assert.Equal("", (string)preferences["AuthToken"]);
             Assert.Equal("", (string)preferences["UserName"]);
 
             // Signed in again, the session is revoked on the server: the next call gets 401.
-            Run.Phone(server, phone, SignIn);
-            var token = (string)JObject.Parse((string)Preferences(phone)["AuthToken"])["AccessToken"];
+            Run.Phone(server, phone, Run.SignIn);
+            var token = (string)JObject.Parse((string)Run.Preferences(phone)["AuthToken"])["AccessToken"];
             using (var http = new HttpClient())
             {
                 http.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
