@@ -1,5 +1,6 @@
 using System.IO;
 using System.Net.Http;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -43,7 +44,7 @@ screen");
         }
 
         [Fact]
-        public void SignOut_FromTheMenu_EndsTheSessionOnTheServer_AndARevokedTokenSendsBackToSignIn()
+        public async Task SignOut_FromTheMenu_EndsTheSessionOnTheServer_AndARevokedTokenSendsBackToSignIn()
         {
             using var server = new LockerServer();
             var phone = Run.NewPhone();
@@ -69,7 +70,7 @@ screen");
             using (var http = new HttpClient())
             {
                 http.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
-                Assert.True(http.PostAsync(server.ApiUrl + "auth/logout", new StringContent("{}")).Result.IsSuccessStatusCode);
+                Assert.True((await http.PostAsync(server.ApiUrl + "auth/logout", new StringContent("{}"))).IsSuccessStatusCode);
             }
             var revoked = Run.Phone(server, phone, "waitfor \"== Sign in ==\" 20000\nscreen");
             Assert.DoesNotContain("timeout waiting", revoked);
