@@ -53,14 +53,28 @@ namespace SYBEZO.Core.Mvvm
         /// </summary>
         public bool CheckAndSetAirUnlockStatus(Package selectedItem)
         {
-            bool bluetooth = IsBluetoothEnabled();
-            selectedItem.IsAirUnlockAvailable = selectedItem.CanRemoteOpen && selectedItem.IsAirUnlockAvailable && bluetooth;
+            selectedItem.IsAirUnlockAvailable = selectedItem.CanRemoteOpen && selectedItem.IsAirUnlockAvailable && IsBluetoothEnabled();
             selectedItem.IsAirUnlockVisible = selectedItem.CanRemoteOpen;
-            if (selectedItem.IsAirUnlockAvailable)
-                selectedItem.AirUnlockStatusMessage = string.Empty;
-            else
-                selectedItem.AirUnlockStatusMessage = bluetooth ? "Move closer to the locker to open it." : "Turn on Bluetooth to open the locker.";
+            selectedItem.AirUnlockStatusMessage = AirUnlockStatusMessage(selectedItem.IsAirUnlockAvailable);
             return selectedItem.IsAirUnlockAvailable;
+        }
+
+        /// <summary>
+        /// The same rule for a reservation.
+        /// </summary>
+        public bool CheckAndSetAirUnlockStatus(Reservation selectedItem)
+        {
+            selectedItem.IsAirUnlockAvailable = selectedItem.CanRemoteOpen && selectedItem.IsAirUnlockAvailable && IsBluetoothEnabled();
+            selectedItem.IsAirUnlockVisible = selectedItem.CanRemoteOpen;
+            selectedItem.AirUnlockStatusMessage = AirUnlockStatusMessage(selectedItem.IsAirUnlockAvailable);
+            return selectedItem.IsAirUnlockAvailable;
+        }
+
+        private string AirUnlockStatusMessage(bool available)
+        {
+            if (available)
+                return string.Empty;
+            return AppResourceManager.GetString(IsBluetoothEnabled() ? "MoveCloserToOpen" : "TurnOnBluetoothToOpen");
         }
 
         /// <summary>

@@ -207,22 +207,6 @@ namespace SYBEZO.Core.ViewModels
         #region Remote Unlock
 
         /// <summary>
-        /// The Reservation counterpart of the base's Package rule: the button shows only for a
-        /// remotely openable reservation that the ranging found in range while Bluetooth is on.
-        /// </summary>
-        public bool CheckAndSetAirUnlockStatus(Reservation selectedItem)
-        {
-            bool bluetooth = IsBluetoothEnabled();
-            selectedItem.IsAirUnlockAvailable = selectedItem.CanRemoteOpen && selectedItem.IsAirUnlockAvailable && bluetooth;
-            selectedItem.IsAirUnlockVisible = selectedItem.CanRemoteOpen;
-            if (selectedItem.IsAirUnlockAvailable)
-                selectedItem.AirUnlockStatusMessage = string.Empty;
-            else
-                selectedItem.AirUnlockStatusMessage = bluetooth ? "Move closer to the locker to open it." : "Turn on Bluetooth to open the locker.";
-            return selectedItem.IsAirUnlockAvailable;
-        }
-
-        /// <summary>
         /// The message shows only for reservations that can be opened remotely at all.
         /// </summary>
         private void SetOpenLockerState(Reservation item)
