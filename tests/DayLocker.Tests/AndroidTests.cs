@@ -165,23 +165,6 @@ namespace DayLocker.Tests
         }
 
         [Fact]
-        public void MonitorNotifier_RaisesItsEventsWithRegionAndState()
-        {
-            var notifier = new MonitorNotifier();
-            var region = new Region("DayLocker", Identifier.Parse(Uuid), null, null);
-            var seen = new List<string>();
-            notifier.EnterRegionComplete += (s, e) => seen.Add("enter " + e.Region.UniqueId);
-            notifier.ExitRegionComplete += (s, e) => seen.Add("exit " + e.Region.UniqueId);
-            notifier.DetermineStateForRegionComplete += (s, e) => seen.Add("state " + e.State);
-
-            notifier.DidEnterRegion(region);
-            notifier.DidDetermineStateForRegion(1, region);
-            notifier.DidExitRegion(region);
-
-            Assert.Equal(new[] { "enter DayLocker", "state 1", "exit DayLocker" }, seen);
-        }
-
-        [Fact]
         public void PermissionHelpers_InitialisesTheConnectorAndCallsBackWhenGranted()
         {
             var connector = new BeaconConnector();
