@@ -247,8 +247,8 @@ namespace SYBEZO.SELTETIA.DayLocker
 
         /// <summary>
         /// async void because the override must return void. An exception thrown after the await is
-        /// not returned to any caller.
-        /// Async void: resume may return to the framework before beacons and themes restart.
+        /// not returned to any caller, and resume may return to the framework before beacons and
+        /// themes restart.
         /// </summary>
         protected override async void OnResume()
         {

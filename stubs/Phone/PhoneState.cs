@@ -1,6 +1,6 @@
 // Stand-in: the phone itself. One place holding what the Android and package stand-ins read
 // (radios, permission, network, beacons in the air, the app's data folder and assets) and what
-// they show (dialogs, loading, toasts, notifications, badge, opened URLs, log). The device
+// they show (dialogs, loading, toasts, notifications, badge, log). The device
 // stand-in (stubs/Device) drives it and prints it.
 using System;
 using System.Collections.Generic;
@@ -54,7 +54,6 @@ namespace Phone
         public static List<string> Toasts { get; } = new List<string>();
         public static List<Notification> Notifications { get; } = new List<Notification>();
         public static int Badge { get; set; }
-        public static List<string> OpenedUrls { get; } = new List<string>();
         public static List<string> Log { get; } = new List<string>();
 
         /// <summary>The main thread's context, set by the device stand-in's main loop.</summary>

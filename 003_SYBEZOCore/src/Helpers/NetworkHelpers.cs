@@ -1,6 +1,4 @@
-using System;
 using System.Composition;
-using System.Net.Http;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using SYBEZO.Core.Interfaces;
@@ -11,7 +9,6 @@ namespace SYBEZO.Core.Helpers
     [Export(typeof(INetworkHelpers)), Shared]
     public class NetworkHelpers : INetworkHelpers
     {
-        private static readonly HttpClient Client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
         private readonly IAppResourceManager _appResourceManager;
 
         [ImportingConstructor]
@@ -29,29 +26,12 @@ namespace SYBEZO.Core.Helpers
         }
 
         /// <summary>
-        /// Also asks url for its headers; any answer counts, also the network's own that the site
-        /// can't be reached, while no answer within 5 seconds counts as no connection.
+        /// The connection is what counts: whether the site itself answers shows when its content
+        /// is fetched.
         /// </summary>
-        public async Task<bool> HasInternetConnectionWithUrl(string url, bool notify = true)
+        public Task<bool> HasInternetConnectionWithUrl(string url, bool notify = true)
         {
-            if (!await HasInternetConnection(notify))
-                return false;
-
-            try
-            {
-                using (await Client.SendAsync(new HttpRequestMessage(HttpMethod.Head, url)))
-                    return true;
-            }
-            catch (HttpRequestException)
-            {
-                return true;
-            }
-            catch (Exception)
-            {
-                if (notify)
-                    ShowNoInternet();
-                return false;
-            }
+            return HasInternetConnection(notify);
         }
 
         private void ShowNoInternet()

@@ -27,7 +27,6 @@ namespace SYBEZO.Core.ViewModels
 
         private string _userId;
         private string _password;
-        private string _errorMessage;
 
         #endregion
 
@@ -75,11 +74,6 @@ namespace SYBEZO.Core.ViewModels
             set { SetProperty(ref _password, value); }
         }
 
-        public string ErrorMessage
-        {
-            get { return _errorMessage; }
-            set { SetProperty(ref _errorMessage, value); }
-        }
 
         #endregion
 
@@ -98,7 +92,6 @@ namespace SYBEZO.Core.ViewModels
                         return;
 
                     IsBusy = true;
-                    ErrorMessage = string.Empty;
                     UserDialogs.Instance.ShowLoading("");
 
                     bool signedIn = false;
@@ -139,7 +132,6 @@ namespace SYBEZO.Core.ViewModels
                     else
                     {
                         var message = _appResourceManager.GetString("SignInErrorMessage");
-                        ErrorMessage = message;
                         UserDialogs.Instance.Alert(message, _appResourceManager.GetString("SignIn"), _appResourceManager.GetString("OK"));
                         IsBusy = false;
                     }

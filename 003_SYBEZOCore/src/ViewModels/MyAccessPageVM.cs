@@ -1,4 +1,3 @@
-using System.IO;
 using System.Windows.Input;
 using Calmeno.Library.Composition;
 using Prism.Navigation;
@@ -22,7 +21,7 @@ namespace SYBEZO.Core.ViewModels
         private IPlatformServiceEx _platformService;
 
         private string _lockerAccessCode;
-        private ImageSource _qrCodeImage;
+        private byte[] _qrCodeImage;
 
         #endregion
 
@@ -49,9 +48,9 @@ namespace SYBEZO.Core.ViewModels
         }
 
         /// <summary>
-        /// Null when there is no code, since a blank code gives no image bytes.
+        /// The code's QR image as PNG bytes; a blank code gives none.
         /// </summary>
-        public ImageSource QrCodeImage
+        public byte[] QrCodeImage
         {
             get { return _qrCodeImage; }
             set { SetProperty(ref _qrCodeImage, value); }
@@ -65,10 +64,7 @@ namespace SYBEZO.Core.ViewModels
         {
             LockerAccessCode = _userPreference.LockerAccessCode;
 
-            var bytes = _platformService.GenerateQrCodeImage(LockerAccessCode);
-            QrCodeImage = bytes != null && bytes.Length > 0
-                ? ImageSource.FromStream(() => new MemoryStream(bytes))
-                : null;
+            QrCodeImage = _platformService.GenerateQrCodeImage(LockerAccessCode);
         }
 
         public override void OnNavigatedTo(INavigationParameters parameters)

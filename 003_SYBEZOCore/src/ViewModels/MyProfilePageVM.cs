@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Acr.UserDialogs;
 using Calmeno.Library.Composition;
-using Prism.Mvvm;
 using Prism.Navigation;
 using SYBEZO.Core.Helpers;
 using SYBEZO.Core.Interfaces;
@@ -296,42 +295,5 @@ namespace SYBEZO.Core.ViewModels
         }
 
         #endregion
-    }
-
-    /// <summary>
-    /// One residence row. Profile raises no change notifications, so the row stands between it
-    /// and the out-of-town switch and reports each change the user makes.
-    /// </summary>
-    public class ProfileItem : BindableBase
-    {
-        private readonly Action<ProfileItem> _outOfTownChanged;
-
-        public ProfileItem(Profile profile, Action<ProfileItem> outOfTownChanged)
-        {
-            Profile = profile;
-            _outOfTownChanged = outOfTownChanged;
-        }
-
-        public Profile Profile { get; }
-
-        public string PropertyName => Profile.PropertyName;
-
-        public string BuildingName => Profile.BuildingName;
-
-        public string UnitNumber => Profile.UnitNumber;
-
-        public bool OutOfTown
-        {
-            get { return Profile.OutOfTown; }
-            set
-            {
-                if (Profile.OutOfTown == value)
-                    return;
-
-                Profile.OutOfTown = value;
-                RaisePropertyChanged();
-                _outOfTownChanged?.Invoke(this);
-            }
-        }
     }
 }

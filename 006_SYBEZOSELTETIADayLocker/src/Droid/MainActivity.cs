@@ -33,6 +33,9 @@ namespace SYBEZO.SELTETIA.DayLocker.Droid
             LoadApplication(new App(new[] { typeof(CompositionProvider), typeof(AppCore), typeof(CoreAndroid), typeof(App), typeof(MainActivity) }));
         }
 
+        /// <summary>
+        /// BeaconConnector counts itself connected once it has bound this activity.
+        /// </summary>
         public void OnBeaconServiceConnect()
         {
         }

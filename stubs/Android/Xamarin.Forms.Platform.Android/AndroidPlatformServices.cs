@@ -102,7 +102,6 @@ namespace Xamarin.Forms.Platform.Android
 
         public void OpenUriAction(Uri uri)
         {
-            lock (PhoneState.OpenedUrls) PhoneState.OpenedUrls.Add(uri.ToString());
             PhoneState.WriteLog("open uri: " + uri);
         }
 

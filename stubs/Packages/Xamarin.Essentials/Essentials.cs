@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Essentials (Connectivity, NetworkAccess, Launcher): the network state comes
-// from the phone stand-in, and opened URLs are recorded on it.
+// from the phone stand-in, and opened URLs go to its log.
 using System.Threading.Tasks;
 using Phone;
 
@@ -23,7 +23,6 @@ namespace Xamarin.Essentials
     {
         public static Task OpenAsync(string uri)
         {
-            PhoneState.Post(() => PhoneState.OpenedUrls.Add(uri));
             PhoneState.WriteLog("open url: " + uri);
             return Task.CompletedTask;
         }

@@ -58,6 +58,8 @@ tap ""Sign out""
 waitfor ""== Sign in =="" 10000
 screen");
             Assert.DoesNotContain("timeout waiting", signedOut);
+            // Signing in reads the profile once; the resume asks the server again for the token.
+            Assert.Equal(2, Run.Count(server.Log, "GET /api/auth/getprofile -> 200"));
             Assert.Contains("POST /api/pushnotificationregistrations/deregister -> 200", server.Log);
             Assert.Contains("POST /api/auth/logout -> 200", server.Log);
             var preferences = Run.Preferences(phone);
