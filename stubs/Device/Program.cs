@@ -461,7 +461,7 @@ Options: --data DIR (app data, default under the temp folder), --fresh (clear it
             if (markToasts)
                 toastsSeen = log.Count;
             foreach (var n in Copy(PhoneState.Notifications))
-                lines.Add("notification: " + n.Title + ": " + n.Text + (n.Number > 0 ? " (" + n.Number + ")" : string.Empty));
+                lines.Add("notification: " + n.Title + ": " + n.Text + (n.Number > 0 ? " (" + n.Number + ")" : string.Empty) + " [channel " + n.Channel + "]");
             if (PhoneState.Badge != 0)
                 lines.Add("badge: " + PhoneState.Badge);
             return string.Join(Environment.NewLine, lines);

@@ -2,8 +2,11 @@ using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using FluentValidation;
+using SYBEZO.Core.Android.Helpers;
 using SYBEZO.Core.Helpers.FluentValidators;
+using SYBEZO.Core.Interfaces;
 using SYBEZO.Core.ViewModels;
+using SYBEZO.SELTETIA.DayLocker.Resources;
 using Xunit;
 
 namespace DayLocker.Tests
@@ -19,12 +22,18 @@ namespace DayLocker.Tests
             return validator.Validate(new ValidationContext<object>(viewModel)).Errors.Select(e => e.ErrorMessage).ToArray();
         }
 
+        // The app's own texts (AppResources.resx), read as the app reads them.
+        private static readonly IAppResourceManager Texts = new AppResourceManager(new Localize())
+        {
+            AppSetup = new FakeAppSetup { ResourceId = "SYBEZO.SELTETIA.DayLocker.Resources.AppResources" }
+        };
+
         private static T Create<T>() => (T)RuntimeHelpers.GetUninitializedObject(typeof(T));
 
         [Fact]
         public void SignUp_ChecksTheEmailAlwaysAndTheCodeAndPasswordsAfterTheEmailStep()
         {
-            var validator = new SignUpValidator();
+            var validator = new SignUpValidator(Texts);
             var vm = Create<SignUpPageVM>();
             vm.ShowEmailPanel = true;
 
@@ -48,7 +57,7 @@ namespace DayLocker.Tests
         [Fact]
         public void ForgotPassword_ChecksTheEmailAlwaysAndTheCodeAndPasswordsOnTheSetPasswordPanel()
         {
-            var validator = new ForgotPasswordValidator();
+            var validator = new ForgotPasswordValidator(Texts);
             var vm = Create<ForgotPasswordPageVM>();
 
             vm.Email = null;
@@ -80,8 +89,8 @@ namespace DayLocker.Tests
             lockerHistory.ToDate = DateTime.Parse(to);
 
             var expected = valid ? new string[0] : new[] { "The start date must not be after the end date." };
-            Assert.Equal(expected, Errors(new MyHistoryValidator(), myHistory));
-            Assert.Equal(expected, Errors(new LockerHistoryValidator(), lockerHistory));
+            Assert.Equal(expected, Errors(new MyHistoryValidator(Texts), myHistory));
+            Assert.Equal(expected, Errors(new LockerHistoryValidator(Texts), lockerHistory));
         }
     }
 }

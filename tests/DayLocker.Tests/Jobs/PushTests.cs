@@ -60,7 +60,7 @@ screen");
 
             Assert.DoesNotContain("timeout waiting", signedIn);
             var afterPush = signedIn.Substring(signedIn.IndexOf("> push"), signedIn.IndexOf("> refresh") - signedIn.IndexOf("> push"));
-            Assert.Contains("notification: DayLocker: Your parcel is ready (3)", afterPush);
+            Assert.Contains("notification: DayLocker: Your parcel is ready (3) [channel " + SYBEZO.SELTETIA.DayLocker.Droid.MainActivity.CHANNEL_ID + "]", afterPush);
             Assert.Contains("badge: 3", afterPush);
             // Reloading the reservations clears the badge.
             var afterRefresh = signedIn.Substring(signedIn.IndexOf("> refresh"));

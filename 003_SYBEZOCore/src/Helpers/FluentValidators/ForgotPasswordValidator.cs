@@ -1,5 +1,6 @@
 using System.Composition;
 using FluentValidation;
+using SYBEZO.Core.Interfaces;
 using SYBEZO.Core.ViewModels;
 
 namespace SYBEZO.Core.Helpers.FluentValidators
@@ -11,17 +12,18 @@ namespace SYBEZO.Core.Helpers.FluentValidators
     [Export(typeof(IForgotPasswordValidator))]
     public class ForgotPasswordValidator : AbstractValidator<ForgotPasswordPageVM>, IForgotPasswordValidator
     {
-        public ForgotPasswordValidator()
+        [ImportingConstructor]
+        public ForgotPasswordValidator(IAppResourceManager resources)
         {
             RuleFor(vm => vm.Email)
-                .NotEmpty().WithMessage("Please enter your e-mail address.")
-                .Must(email => UtilityHelper.IsEmailValid(email, true)).WithMessage("Please enter a valid e-mail address.");
+                .NotEmpty().WithMessage(x => resources.GetString("EmailRequired"))
+                .Must(email => UtilityHelper.IsEmailValid(email, true)).WithMessage(x => resources.GetString("EmailInvalid"));
 
             When(vm => vm.SetPasswordPanel, () =>
             {
-                RuleFor(vm => vm.VerificationCode).NotEmpty().WithMessage("Please enter the verification code.");
-                RuleFor(vm => vm.NewPassword).NotEmpty().WithMessage("Please enter a new password.");
-                RuleFor(vm => vm.ConfirmNewPassword).Equal(vm => vm.NewPassword).WithMessage("The passwords do not match.");
+                RuleFor(vm => vm.VerificationCode).NotEmpty().WithMessage(x => resources.GetString("VerificationCodeRequired"));
+                RuleFor(vm => vm.NewPassword).NotEmpty().WithMessage(x => resources.GetString("NewPasswordRequired"));
+                RuleFor(vm => vm.ConfirmNewPassword).Equal(vm => vm.NewPassword).WithMessage(x => resources.GetString("ConfirmPasswordDoesNotMatch"));
             });
         }
     }

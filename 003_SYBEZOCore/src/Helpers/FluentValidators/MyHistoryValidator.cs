@@ -1,5 +1,6 @@
 using System.Composition;
 using FluentValidation;
+using SYBEZO.Core.Interfaces;
 using SYBEZO.Core.ViewModels;
 
 namespace SYBEZO.Core.Helpers.FluentValidators
@@ -10,11 +11,12 @@ namespace SYBEZO.Core.Helpers.FluentValidators
     [Export(typeof(IMyHistoryValidator))]
     public class MyHistoryValidator : AbstractValidator<MyHistoryPageVM>, IMyHistoryValidator
     {
-        public MyHistoryValidator()
+        [ImportingConstructor]
+        public MyHistoryValidator(IAppResourceManager resources)
         {
             RuleFor(vm => vm.FromDate)
                 .Must((vm, fromDate) => fromDate.Date <= vm.ToDate.Date)
-                .WithMessage("The start date must not be after the end date.");
+                .WithMessage(x => resources.GetString("StartDateAfterEndDate"));
         }
     }
 }
