@@ -168,9 +168,6 @@ namespace Android.App
         public string Title { get; set; }
         public string Text { get; set; }
         public int Number { get; set; }
-        public bool AutoCancel { get; set; }
-        public int Visibility { get; set; }
-        public PendingIntent ContentIntent { get; set; }
     }
 
     /// <summary>The phone's notification shade: a posted notification replaces the one with the same id.</summary>

@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.AndroidX.Core's AndroidX.Core.App.NotificationCompat: the builder records
-// what the app sets and Build gives the Android.App.Notification the notification manager posts.
+// what the phone shows (channel, title, text, number) and Build gives the Android.App.Notification
+// the notification manager posts.
 using Android.App;
 using Android.Content;
 using Android.Graphics;
@@ -21,6 +22,9 @@ namespace AndroidX.Core.App
             public Builder SetSmallIcon(int icon) => this;
             public Builder SetVibrate(long[] pattern) => this;
             public Builder SetSound(Android.Net.Uri sound) => this;
+            public Builder SetAutoCancel(bool autoCancel) => this;
+            public Builder SetVisibility(int visibility) => this;
+            public Builder SetContentIntent(PendingIntent intent) => this;
 
             public Builder SetContentTitle(string title)
             {
@@ -31,24 +35,6 @@ namespace AndroidX.Core.App
             public Builder SetContentText(string text)
             {
                 notification.Text = text;
-                return this;
-            }
-
-            public Builder SetAutoCancel(bool autoCancel)
-            {
-                notification.AutoCancel = autoCancel;
-                return this;
-            }
-
-            public Builder SetVisibility(int visibility)
-            {
-                notification.Visibility = visibility;
-                return this;
-            }
-
-            public Builder SetContentIntent(PendingIntent intent)
-            {
-                notification.ContentIntent = intent;
                 return this;
             }
 
@@ -66,9 +52,6 @@ namespace AndroidX.Core.App
                     Title = notification.Title,
                     Text = notification.Text,
                     Number = notification.Number,
-                    AutoCancel = notification.AutoCancel,
-                    Visibility = notification.Visibility,
-                    ContentIntent = notification.ContentIntent,
                 };
             }
         }
