@@ -71,7 +71,7 @@ namespace Calmeno.Library.Composition
 
         /// <summary>
         /// Does nothing when list is null. Several types from the same assembly add that assembly
-        /// more than once.
+        /// once.
         /// </summary>
         public void InitComposition(IEnumerable<Type> list, Object obj)
         {
@@ -80,7 +80,8 @@ namespace Calmeno.Library.Composition
                 List<Assembly> assemblies = new List<Assembly>();
                 foreach (Type item in list)
                 {
-                    assemblies.Add(item.GetTypeInfo().Assembly);
+                    if (!assemblies.Contains(item.GetTypeInfo().Assembly))
+                        assemblies.Add(item.GetTypeInfo().Assembly);
                 }
 
                 // Create a container for the parts and programs.

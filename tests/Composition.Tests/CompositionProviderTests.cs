@@ -14,7 +14,8 @@ namespace Composition.Tests
         [Fact]
         public void ResolveVM_GivesANewViewModelPerCall_AndRefusesAnUnknownName()
         {
-            CompositionProvider.Current.InitComposition(new[] { typeof(XViewModel) }, new object());
+            // Two types of one assembly, as the app passes its own: each export is found once.
+            CompositionProvider.Current.InitComposition(new[] { typeof(XViewModel), typeof(CompositionProviderTests) }, new object());
 
             var first = CompositionProvider.Current.ResolveVM("X");
             var second = CompositionProvider.Current.ResolveVM("X");
