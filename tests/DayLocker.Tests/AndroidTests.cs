@@ -165,6 +165,29 @@ namespace DayLocker.Tests
         }
 
         [Fact]
+        public void BeaconConnector_MonitorsTheRegionAgainAfterAStop_AndAFailedStartIsNotMonitoring()
+        {
+            var entered = new BlockingCollection<string>();
+            var connector = new BeaconConnector();
+            connector.EnteredRegion = id => entered.Add(id);
+            connector.InitBeaconConnector(Uuid, "DayLocker");
+
+            connector.StartMonitoring();
+            connector.StopMonitoring();
+            connector.StartMonitoring();
+            Assert.True(connector.IsMonitoring);
+            lock (PhoneState.BeaconsInAir) PhoneState.BeaconsInAir.Add(new BeaconInAir { Uuid = Uuid, Major = "1", Minor = "2", Distance = 1.5 });
+            Assert.True(entered.TryTake(out var region, Wait));
+            Assert.Equal("DayLocker", region);
+
+            // Unbound from the beacon service, the region can't be monitored.
+            connector.StopMonitoring();
+            connector.OnDestroy();
+            connector.StartMonitoring();
+            Assert.False(connector.IsMonitoring);
+        }
+
+        [Fact]
         public void PermissionHelpers_InitialisesTheConnectorAndCallsBackWhenGranted()
         {
             var connector = new BeaconConnector();

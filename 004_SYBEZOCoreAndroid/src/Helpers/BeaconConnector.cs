@@ -136,7 +136,9 @@ namespace SYBEZO.Core.Android.Helpers
                 BeaconManagerImpl.ForegroundBetweenScanPeriod = 1000;
             }
 
-            IsMonitoring = true;
+            // Monitoring counts as running only once the region start has succeeded, so a failed
+            // start is retried by the next StartMonitoring.
+            IsMonitoring = _isStartMonitoringBeaconsInRegion;
         }
 
         public void StopMonitoring()
@@ -169,6 +171,7 @@ namespace SYBEZO.Core.Android.Helpers
                 // started through StartRanging.
                 BeaconManagerImpl.StopMonitoringBeaconsInRegion(_tagRegion);
             }
+            _isStartMonitoringBeaconsInRegion = false;
             System.Console.WriteLine($"StopMonitoring - End {DateTime.Now}");
         }
         public void StartRanging()
