@@ -273,14 +273,14 @@ namespace SYBEZO.SELTETIA.DayLocker
 
         private void BeaconOnStart()
         {
-            // The null check allows running when no beacon connector was composed. Start, sleep
-            // and resume all turn background mode off.
+            // The null check allows running when no beacon connector was composed. Start and
+            // resume turn background mode off; sleep turns it on.
             this.BeaconConnector?.SetBackgroundMode(false);
         }
 
         private void BeaconOnSleep()
         {
-            this.BeaconConnector?.SetBackgroundMode(false);
+            this.BeaconConnector?.SetBackgroundMode(true);
         }
 
         private void BeaconOnResume()

@@ -138,10 +138,9 @@ namespace SYBEZO.SELTETIA.DayLocker.ViewModels
         {
             // When app started, the navigation is actually called twice. We don't want tp process duplicate event.
             string toLocation = args.Current?.Location.ToString();
-            // When the current location is null, toLocation is null here and _current is non-null
-            // only after a prior navigation, so Equals is called on a non-null string only when
-            // the location is known.
-            if (_current != null && toLocation.Equals(_current))
+            // When the current location is null, toLocation is null here; Equals is called on
+            // _current, which is non-null only after a prior navigation.
+            if (_current != null && _current.Equals(toLocation))
             {
                 return;
             }
@@ -211,38 +210,43 @@ namespace SYBEZO.SELTETIA.DayLocker.ViewModels
                 }
             });
 
-            switch (param)
+            try
             {
-                case ("MyProfile"):
-                    await NavigationManager.NavigateModalAsync(typeof(MyProfilePage));
-                    break;
-                case ("ResetPassword"):
-                    await NavigationManager.NavigateModalAsync(typeof(ResetPasswordPage));
-                    break;
-                case ("Help"):
-                    await NavigationManager.NavigateModalAsync(typeof(HelpPage));
-                    break;
-                case ("TermsOfUse"):
-                    INavigationParameters np = new NavigationParameters();
-                    np.Add("IsDisplayOnly", true);
-                    await NavigationManager.NavigateModalAsync(typeof(TermsOfUsePage), np);
-                    break;
-                case ("SignOut"):
-                    // Resets the navigation stack to the login route before the app returns to its
-                    // main page.
-                    await NavigationManager.GoToAsync("//login", null, Prism.Navigation.NavigationMode.New);
-                    await AppCore.GoToMainPage(isSignOut: true);
-                    break;
-                case ("About"):
-                    await NavigationManager.NavigateModalAsync(typeof(AboutPage));
-                    break;
-                case ("ContactUs"):
-                    await NavigationManager.NavigateModalAsync(typeof(ContactUsPage));
-                    break;
+                switch (param)
+                {
+                    case ("MyProfile"):
+                        await NavigationManager.NavigateModalAsync(typeof(MyProfilePage));
+                        break;
+                    case ("ResetPassword"):
+                        await NavigationManager.NavigateModalAsync(typeof(ResetPasswordPage));
+                        break;
+                    case ("Help"):
+                        await NavigationManager.NavigateModalAsync(typeof(HelpPage));
+                        break;
+                    case ("TermsOfUse"):
+                        INavigationParameters np = new NavigationParameters();
+                        np.Add("IsDisplayOnly", true);
+                        await NavigationManager.NavigateModalAsync(typeof(TermsOfUsePage), np);
+                        break;
+                    case ("SignOut"):
+                        // Resets the navigation stack to the login route before the app returns to its
+                        // main page.
+                        await NavigationManager.GoToAsync("//login", null, Prism.Navigation.NavigationMode.New);
+                        await AppCore.GoToMainPage(isSignOut: true);
+                        break;
+                    case ("About"):
+                        await NavigationManager.NavigateModalAsync(typeof(AboutPage));
+                        break;
+                    case ("ContactUs"):
+                        await NavigationManager.NavigateModalAsync(typeof(ContactUsPage));
+                        break;
+                }
             }
-            // An exception from a navigation call skips this reset and leaves every later menu tap
-            // ignored.
-            _inProgress = false;
+            finally
+            {
+                // Reset even when a navigation call throws, so later menu taps are not ignored.
+                _inProgress = false;
+            }
         }
     }
 }

@@ -42,7 +42,21 @@ namespace Org.Altbeacon.Beacon
 
         public IList<BeaconParser> BeaconParsers => parsers;
 
-        public bool BackgroundMode { get; set; }
+        private bool backgroundMode;
+
+        /// <summary>As the beacon service does, a change of mode applies its scan periods at once.</summary>
+        public bool BackgroundMode
+        {
+            get => backgroundMode;
+            set
+            {
+                lock (gate)
+                {
+                    backgroundMode = value;
+                    timer?.Change(Period, Timeout.Infinite);
+                }
+            }
+        }
         public long ForegroundScanPeriod { get; set; } = 1100;
         public long ForegroundBetweenScanPeriod { get; set; } = 0;
         public long BackgroundScanPeriod { get; set; } = 10000;
