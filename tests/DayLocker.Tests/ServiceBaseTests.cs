@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using SYBEZO.Core.Services;
@@ -70,6 +72,23 @@ namespace DayLocker.Tests
             }
         }
 
+        [Theory]
+        [InlineData(500)]
+        [InlineData(503)]
+        public async Task ServerError_Fails_EvenWithAReadableBody(int status)
+        {
+            using (var server = TestServer.Start())
+            {
+                server.RespondWith(Reservations, status);
+
+                var result = await NewService(new FakeAuthenticationService(_pref, true)).GetReservationLockers();
+
+                Assert.False(result.Success);
+                Assert.Equal((HttpStatusCode)status, result.StatusCode);
+                Assert.Null(result.Data);
+            }
+        }
+
         [Fact]
         public async Task AnException_BecomesRequestTimeout()
         {
@@ -81,6 +100,27 @@ namespace DayLocker.Tests
 
                 Assert.False(result.Success);
                 Assert.Equal(HttpStatusCode.RequestTimeout, result.StatusCode);
+            }
+        }
+    }
+
+    public class UserServiceTests
+    {
+        [Fact]
+        public async Task ResetPassword_SendsTheChosenOrganisation()
+        {
+            var setup = new FakeAppSetup();
+            setup.ApiUrls[(int)SYBEZO.Core.ApiUrl.Accounts_ResetPassword] = "accounts/reset-password";
+            var pref = new FakeUserPreference();
+            var service = new UserService(setup, pref, new FakeAuthenticationService(pref, false), new FakeMetricsService());
+            var organisation = Guid.NewGuid();
+            using (var server = TestServer.Start())
+            {
+                server.RespondWith("", 200);
+
+                Assert.True(await service.ResetPassword("user@example.com", "123456", "New#2024", organisation, Guid.NewGuid()));
+
+                Assert.Contains("\"organizationId\":\"" + organisation + "\"", server.CallLog.Single().RequestBody);
             }
         }
     }

@@ -36,6 +36,9 @@ namespace SYBEZO.Core.Models
             ExternalCarrier = originalPackage.ExternalCarrier;
             Status = originalPackage.Status;
             StatusGroupId = originalPackage.StatusGroupId;
+            IsInLockerBank = originalPackage.IsInLockerBank;
+            IsMailroom = originalPackage.IsMailroom;
+            DropoffUserName = originalPackage.DropoffUserName;
             DropOffTimeUtc = originalPackage.DropOffTimeUtc;
             ExpiryTimeUtc = originalPackage.ExpiryTimeUtc;
             CollectionTimeUtc = originalPackage.CollectionTimeUtc;

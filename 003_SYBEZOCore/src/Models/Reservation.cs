@@ -20,7 +20,24 @@ namespace SYBEZO.Core.Models
 
         public Reservation(Reservation original)
         {
+            this.KioskId = original.KioskId;
+            this.KioskName = original.KioskName;
+            this.LockerNumber = original.LockerNumber;
+            this.StartDate = original.StartDate;
+            this.ExpiryDate = original.ExpiryDate;
+            this.LastAccessed = original.LastAccessed;
+            this.Owner = original.Owner;
             this.LockerLeaseType = original.LockerLeaseType;
+            // Setting KioskBroadcastId derives major and minor; the source's own values follow.
+            this.KioskBroadcastId = original.KioskBroadcastId;
+            this.iBeaconRangeMajor = original.iBeaconRangeMajor;
+            this.iBeaconRangeMinor = original.iBeaconRangeMinor;
+            this.IsAirUnlockAvailable = original.IsAirUnlockAvailable;
+            this.IsAirUnlockVisible = original.IsAirUnlockVisible;
+            this.AirUnlockStatusMessage = original.AirUnlockStatusMessage;
+            this.OpenLockerText = original.OpenLockerText;
+            this.ShowOpenLockerButton = original.ShowOpenLockerButton;
+            this.ShowErrorMessage = original.ShowErrorMessage;
         }
 
         /// <summary>

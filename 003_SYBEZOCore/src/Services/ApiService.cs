@@ -59,7 +59,7 @@ namespace SYBEZO.Core.Services
                     // Otherwise 401 and 403 are kept and every other failure becomes 500.
                     call.ExceptionHandled = true;
 
-                    if (call.Request.ToString().Contains("accounts/log-out"))
+                    if (call.Request.ToString().Contains("auth/logout"))
                     {
                         return;
                     }
@@ -78,7 +78,7 @@ namespace SYBEZO.Core.Services
                         if (call.Request.Headers.Authorization != null)
                         {
                             // Log-out requests skip the token refresh.
-                            if (call.Request.ToString().Contains("accounts/log-out"))
+                            if (call.Request.ToString().Contains("auth/logout"))
                             {
                                 return;
                             }

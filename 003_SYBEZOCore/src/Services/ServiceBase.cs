@@ -83,17 +83,18 @@ namespace SYBEZO.Core.Services
                 else
                 {
                     // 500 and 503 also alert the user with a dialog in addition to tracking the
-                    // event.
+                    // event, and fail the call without reading the body.
                     if (resp.StatusCode == HttpStatusCode.InternalServerError)
                     {
                         MetricsService.TrackEvent($"InternalServerError:: Service is not available. {DateTime.Now}");
                         await DialogHelper.Alert("Service is not available currently.  Please contact support.", "Error", "Close", 10);
-
+                        return result;
                     }
                     else if (resp.StatusCode == HttpStatusCode.ServiceUnavailable)
                     {
                         MetricsService.TrackEvent($"ServiceUnavailable:: Service is not available currently:{ DateTime.Now}");
                         await DialogHelper.Alert("Service is not available temporarily. Please try again later.", "Error", "Close", 10);
+                        return result;
                     }
                     else
                     {

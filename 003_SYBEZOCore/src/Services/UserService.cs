@@ -224,7 +224,7 @@ namespace SYBEZO.Core.Services
                 email = email,
                 newPassword = password,
                 verificationCode = verificationCode,
-                organizationId = userId
+                organizationId = organisationId
             };
 
             IApiResponse<string> responseResult = await ProcessServiceMethod<string>(ProcessPostServiceMethod, url, data);

@@ -366,9 +366,9 @@ namespace SYBEZO.Core.ViewModels
             }
 
             _tresholding = true;
-            // CurrentPage is advanced before the request. LoadPackages sets it again to the same
-            // page only when the response status is accepted.
-            var ctr = ++CurrentPage;
+            // LoadPackages moves CurrentPage to the requested page only when the response status
+            // is accepted, so a page that did not load is asked for again.
+            var ctr = CurrentPage + 1;
             await LoadPackages(ctr);
             _tresholding = false;
         }
@@ -508,7 +508,7 @@ namespace SYBEZO.Core.ViewModels
             }
             catch (Exception)
             {
-
+                IsBusy = false;
             }
             UserDialogs.Instance.HideLoading();
         }

@@ -489,8 +489,8 @@ namespace SYBEZO.Core.ViewModels
 
         /// <summary>
         /// _tresholding stops overlapping calls while the list fires the threshold event repeatedly
-        /// during one scroll. CurrentPage is advanced before the load, so a load that fails keeps
-        /// the advanced value.
+        /// during one scroll. LoadPackages advances CurrentPage only when the page loads, so a
+        /// load that fails or is skipped asks for the same page again.
         /// </summary>
         private async Task ItemsTresholdReached()
         {
@@ -504,7 +504,6 @@ namespace SYBEZO.Core.ViewModels
             }
             _tresholding = true;
             var currentPage = CurrentPage + 1;
-            CurrentPage = currentPage;
             await LoadPackages(currentPage);
             _tresholding = false;
         }
@@ -645,12 +644,12 @@ namespace SYBEZO.Core.ViewModels
                     await _appCore.GoToMainPage(redirectToLogin);
                 }
 
-                // IsBusy is reset only inside the try block, so an exception from the service
-                // leaves it true, and later loads, refreshes and selections return early.
                 IsBusy = false;
             }
             catch (Exception)
             {
+                // Reset here too, or later loads, refreshes and selections would return early.
+                IsBusy = false;
             }
             // The loading dialog is hidden on every path that reaches the end, including after a
             // caught exception.

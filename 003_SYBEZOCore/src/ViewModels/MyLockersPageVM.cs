@@ -454,8 +454,8 @@ namespace SYBEZO.Core.ViewModels
 				BeaconConnector.ExitedRange += IBeacon_OnExitedRange;
 				PackageDetailPageVM.StartRangingBeacon();
 				BeaconConnector.StartRanging();
+				IsStartedRanging = true;
 			}
-			IsStartedRanging = true;
 		}
 
 		public void StopRangingBeacon()

@@ -265,14 +265,14 @@ namespace SYBEZO.Core.ViewModels
         private async Task ItemsTresholdReached()
         {
             // This blocks overlapping loads when the list scrolls to its end repeatedly, and stops
-            // once the last known page has been fetched. CurrentPage is incremented before the
-            // call, so it already points at the requested page.
+            // once the last known page has been fetched. LoadPackages moves CurrentPage to the
+            // requested page only when it loads, so a failed or offline load is asked for again.
             if (_tresholding || IsBusy || CurrentPage >= TotalPages)
                 return;
 
             _tresholding = true;
 
-            await LoadPackages(true, ++CurrentPage);
+            await LoadPackages(true, CurrentPage + 1);
 
             _tresholding = false;
         }
@@ -397,10 +397,11 @@ namespace SYBEZO.Core.ViewModels
                     return;
                 }
                 _refreshDetails = true;
-                // The groups are reset here and then rebuilt below. For page 1 they come from this
-                // response. For later pages they are rebuilt from the accumulated allData, so
-                // earlier pages stay visible.
-                InitPackageGroups();
+                // For page 1 the groups are reset here and rebuilt below from this response. Later
+                // pages keep them until they are rebuilt from the accumulated allData, so earlier
+                // pages stay visible.
+                if (page == 1)
+                    InitPackageGroups();
                 var response = await PackageService.GetPackages(page);
                 bool redirectToLogin = false;
                 // CheckResponseStatus reports through redirectToLogin whether the session needs a
@@ -551,11 +552,10 @@ namespace SYBEZO.Core.ViewModels
                 PackageDetailPageVM.StartRangingBeacon();
 
                 BeaconConnector.StartRanging();
+                // Set only when ranging started, so a call made before CanStartRanging is true
+                // leaves the start to a later call.
+                IsStartedRanging = true;
             }
-
-            // The flag is set even when CanStartRanging was false, so later calls will not start
-            // ranging until StopRangingBeacon clears it.
-            IsStartedRanging = true;
         }
 
         public void StopRangingBeacon()
@@ -655,10 +655,9 @@ namespace SYBEZO.Core.ViewModels
         public void IBeacon_OnExitedRange()
         {
             DistanceColor = Color.Transparent;
-            // TimeSpan.Seconds is only the seconds component (0 to 59), not the total elapsed
-            // time. An exit that comes within the threshold of the last range update is ignored
-            // while Bluetooth is on, so a brief signal drop does not hide the unlock button.
-            if ((DateTime.Now - lastEnterTime).Seconds < _iBeaconExitThreshold && IsBluetoothEnabled())
+            // An exit that comes within the threshold, in seconds, of the last range update is
+            // ignored while Bluetooth is on, so a brief signal drop does not hide the unlock button.
+            if ((DateTime.Now - lastEnterTime).TotalSeconds < _iBeaconExitThreshold && IsBluetoothEnabled())
                 return;
 
             try

@@ -348,9 +348,9 @@ namespace SYBEZO.Core.ViewModels
                 return;
 
             _tresholding = true;
-            // The page number is incremented before loading. LoadReservations writes the same
-            // value back to CurrentPage on a successful response.
-            await LoadReservations(true, ++CurrentPage);
+            // The next page is requested; LoadReservations moves CurrentPage to it only on a
+            // successful response, so a failed load is asked for again.
+            await LoadReservations(true, CurrentPage + 1);
             _tresholding = false;
         }
 
@@ -469,10 +469,12 @@ namespace SYBEZO.Core.ViewModels
                 NoPackageText = string.Empty;
                 _refreshDetails = true;
 
-                // The visible groups and reservations are emptied before the request. A failed or
-                // empty response therefore leaves an empty list.
-                InitReservationGroups();
-                var response = await LockerService.GetReservationLockers(1, 25);
+                // The visible groups and reservations are emptied before the request for page 1. A
+                // failed or empty response therefore leaves an empty list; later pages keep the
+                // list until they replace it.
+                if (page == 1)
+                    InitReservationGroups();
+                var response = await LockerService.GetReservationLockers(page, 25);
                 // The response data is copied, and a null Data becomes an empty list, so the code
                 // below can group it without null checks.
                 var packages = new List<Reservation>(response.Data ?? new List<Reservation>());
@@ -555,7 +557,7 @@ namespace SYBEZO.Core.ViewModels
             }
             catch (Exception ex)
             {
-
+                IsBusy = false;
             }
 
             if (showLoading)
@@ -621,11 +623,10 @@ namespace SYBEZO.Core.ViewModels
                 BeaconConnector.ExitedRange += IBeacon_OnExitedRange;
                 ReservationDetailPageVM.StartRangingBeacon();
                 BeaconConnector.StartRanging();
+                // Set only when ranging started, so a call made before CanStartRanging is true
+                // leaves the start to a later call.
+                IsStartedRanging = true;
             }
-
-            // The flag is set even when CanStartRanging was false and nothing started. Later calls
-            // then do nothing until StopRangingBeacon resets it.
-            IsStartedRanging = true;
         }
 
         public void StopRangingBeacon()
@@ -734,7 +735,7 @@ namespace SYBEZO.Core.ViewModels
             // An exit reported within _iBeaconExitThreshold seconds of the last range update,
             // while Bluetooth is still on, returns here. IsAirUnlockAvailable then stays as the
             // last update left it.
-            if ((DateTime.Now - this.lastEnterTime).Seconds < _iBeaconExitThreshold && this.IsBluetoothEnabled())
+            if ((DateTime.Now - this.lastEnterTime).TotalSeconds < _iBeaconExitThreshold && this.IsBluetoothEnabled())
                 return;
 
             try

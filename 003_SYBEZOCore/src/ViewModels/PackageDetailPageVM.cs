@@ -194,6 +194,7 @@ namespace SYBEZO.Core.ViewModels
                 if (parameters?.ContainsKey("SelectedPackageId") ?? false)
                 {
                     string selectedPackageId = (string)parameters["SelectedPackageId"];
+                    SelectedPackage = PackageItems.FirstOrDefault(p => p.TrackingNumber == selectedPackageId);
                 }
             }
 
@@ -295,7 +296,7 @@ namespace SYBEZO.Core.ViewModels
                 SetProperty(ref _selectedPackage, value);
 
                 string pkgTitle = AppResourceManager.GetString("Package");
-                Title = "To do";
+                Title = pkgTitle;
 
                 // The detail load runs synchronously inside the setter, so the UI thread waits
                 // until it finishes.
@@ -463,8 +464,8 @@ namespace SYBEZO.Core.ViewModels
 
         bool IsPackageReadyForPickup(Package item)
         {
-            // Needs _parent to have been set during navigation.
-            return _parent.IsPackageReadyForPickup(item);
+            // Without a packages page as parent, the rule can't be asked, so no unlock is offered.
+            return _parent?.IsPackageReadyForPickup(item) ?? false;
         }
 
         public void IBeacon_OnUpdatedRange(List<SharedBeacon> beacons)
@@ -547,7 +548,7 @@ namespace SYBEZO.Core.ViewModels
                         }
                     }
                 }
-                else
+                else if (IsBusy == false)
                 {
                     // With Bluetooth off, or no selection, every remote-openable package loses its
                     // button and shows the error.

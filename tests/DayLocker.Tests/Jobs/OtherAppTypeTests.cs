@@ -215,6 +215,7 @@ screen
             Assert.Contains("button 2: Open locker", screens[2]);
 
             Assert.Contains("== Package ==", screens[3]);
+            Assert.Matches(@"item \d+ \*: 1Z999AA10123456784", screens[3]);
             Assert.Contains("PIN 604218", screens[3]);
 
             Assert.Contains("POST /api/locker/open -> 200", server.Log);

@@ -126,6 +126,27 @@ screen");
         }
 
         [Fact]
+        public void BluetoothOffWhenTheListLoads_RangingStartsOnceItIsOnAndTheListReloads()
+        {
+            using var server = new LockerServer();
+
+            var screen = Run.Phone(server, Run.NewPhone(), "bluetooth off\n" + SignIn + @"
+bluetooth on
+select ""Locker A15""
+waitfor Back
+tap Back
+wait 1000
+refresh
+wait 2000
+beacon 200 2 1.5
+waitfor ""Open locker"" 30000
+screen");
+
+            Assert.DoesNotContain("timeout waiting", screen);
+            Assert.Matches(@"Locker B07 .*\n +button \d+: Open locker", Screens(screen)[0]);
+        }
+
+        [Fact]
         public void ReservationDetail_OpensTheSelectedLocker_TheListShowsItOpened_AndRangingStopsWhenTheListIsLeft()
         {
             using var server = new LockerServer();
