@@ -14,7 +14,7 @@ namespace Composition.Tests
         [Fact]
         public void ResolveVM_GivesANewViewModelPerCall_AndRefusesAnUnknownName()
         {
-            // Two types of one assembly, as the app passes its own: each export is found once.
+            // Two types of one assembly: each export is still found once.
             CompositionProvider.Current.InitComposition(new[] { typeof(XViewModel), typeof(CompositionProviderTests) }, new object());
 
             var first = CompositionProvider.Current.ResolveVM("X");
